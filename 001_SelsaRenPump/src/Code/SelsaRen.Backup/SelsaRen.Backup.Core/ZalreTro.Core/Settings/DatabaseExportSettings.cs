@@ -1,0 +1,20 @@
+using System;
+using System.Xml.Serialization;
+
+namespace SelsaRen.Pump.Core.Settings
+{
+    [Serializable]
+    public sealed class DatabaseExportSettings : ExportSettings
+    {
+        [XmlAttribute]
+        public string ServerName { get; set; }
+        [XmlAttribute]
+        public string Database { get; set; }
+        [XmlAttribute]
+        public string Username { get; set; }
+        [XmlAttribute]
+        public string Password { get; set; }
+        [XmlAttribute]
+        public bool CreateNewTable { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace SelsaRen.Pump.Core
+{
+	public enum TaskType
+	{
+		Export = 0,
+		Import = 1,
+		None = 2
+	}
+}

@@ -1,0 +1,7 @@
+namespace SelsaRen.Pump.UI.Classes
+{
+	internal interface ILoadControl
+	{
+		void Load();
+	}
+}

@@ -1,0 +1,9 @@
+namespace SelsaRen.Pump.UI.Classes
+{
+	internal interface IOptions
+	{
+		void GetGuiOptions();
+
+		void SetGuiOptions();
+	}
+}

@@ -1,0 +1,106 @@
+using System.IO;
+using System.Threading.Tasks;
+using SelsaRen.Pump.Engine.Configuration;
+using SelsaRen.Pump.Engine.Database;
+using Newtonsoft.Json;
+
+namespace SelsaRen.Pump.Engine.Import
+{
+    internal sealed class JsonDataReader : ImportDataReader
+    {
+        private readonly JsonTextReader m_jsonReader;
+        private bool m_isStart = true;
+
+        public JsonDataReader(TextReader textReader, DatabaseConnector databaseConnector, ImportConfiguration configuration) : base(databaseConnector, configuration)
+        {
+            m_jsonReader = new JsonTextReader(textReader);
+            // Do not convert date strings automatically
+            m_jsonReader.DateParseHandling = DateParseHandling.None;
+        }
+
+        public override void Dispose()
+        {
+            if (m_jsonReader != null)
+            {
+                ((System.IDisposable)m_jsonReader).Dispose();
+            }
+        }
+
+        protected override bool ReadValues()
+        {
+            if (m_isStart)
+            {
+                if (!ReadToFirstDataObject())
+                {
+                    return false;
+                }
+
+                m_isStart = false;
+            }
+
+            return ReadDataObject();
+        }
+
+        protected override Task<bool> ReadValuesAsync()
+        {
+            return Task.FromResult(ReadValues());
+        }
+
+        protected override DataConverter CreateDataConverter()
+        {
+            return new JsonDataConverter();
+        }
+
+        private bool ReadToFirstDataObject()
+        {
+            if (m_jsonReader.Read())
+            {
+                switch (m_jsonReader.TokenType)
+                {
+                    case JsonToken.StartObject:
+                        return ReadToFirstDataObjectForObjectFormat();
+
+                    case JsonToken.StartArray:
+                        return true;
+                }
+            }
+            return false;
+        }
+
+        private bool ReadToFirstDataObjectForObjectFormat()
+        {
+            return m_jsonReader.Read() && m_jsonReader.TokenType == JsonToken.PropertyName && m_jsonReader.Read() && m_jsonReader.TokenType == JsonToken.StartArray;
+        }
+
+        private bool ReadDataObject()
+        {
+            if (m_jsonReader.Read() && m_jsonReader.TokenType == JsonToken.StartObject)
+            {
+                while (m_jsonReader.Read() && m_jsonReader.TokenType != JsonToken.EndObject)
+                {
+                    switch (m_jsonReader.TokenType)
+                    {
+                        case JsonToken.String:
+                        case JsonToken.Boolean:
+                        case JsonToken.Date:
+                        case JsonToken.Integer:
+                        case JsonToken.Float:
+                        case JsonToken.Null:
+                            AddValue(m_jsonReader.Value);
+                            break;
+
+                        case JsonToken.PropertyName:
+                            break;
+
+                        default:
+                            return false;
+                    }
+                }
+
+                return true;
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace SelsaRen.Pump.Engine.Configuration
+{
+    public sealed class BlobTableMapping
+    {
+        public void AddColumnMapping(BlobColumnMapping mapping)
+        {
+            m_columnMappings.Add(mapping);
+        }
+
+        public string TableName { get; set; }
+
+        private readonly List<BlobColumnMapping> m_columnMappings = new List<BlobColumnMapping>();
+        public IEnumerable<BlobColumnMapping> ColumnMappings => m_columnMappings;
+    }
+}
