@@ -38,7 +38,7 @@ namespace SelsaRen.Pump.Engine.Import
                 if (numeric > 0x7FFFFFFFFFFFFFFF)
                     return long.MaxValue;
 
-                return Convert.ToInt64(numeric);
+                return System.Convert.ToInt64(numeric);
             }
 
             return null;

@@ -20,5 +20,11 @@ namespace SelsaRen.Pump.Engine.Configuration
         public IEnumerable<BlobTableMapping> TableMappings => m_tableMappings;
 
         public IEnumerable<BlobCustomQueryMapping> QueryMappings => m_queryMappings;
+
+        public override void SaveXml(System.Xml.XmlNode rootNode)
+        {
+            base.SaveXml(rootNode);
+            CreateXmlElement(rootNode, "Format", ExportFileFormat.Blob.GetDescription());
+        }
     }
 }

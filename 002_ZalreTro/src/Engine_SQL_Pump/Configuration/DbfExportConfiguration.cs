@@ -15,6 +15,12 @@ namespace SelsaRen.Pump.Engine.Configuration
         }
 
         public IEnumerable<DbfTableMapping> TableMappings => m_tableMappings;
+
+        public override void SaveXml(System.Xml.XmlNode rootNode)
+        {
+            base.SaveXml(rootNode);
+            CreateXmlElement(rootNode, "Format", ExportFileFormat.Dbf.GetDescription());
+        }
         #endregion
     }
 }

@@ -141,7 +141,9 @@ namespace SelsaRen.Pump.Engine.Configuration
             string landscapeOrientationText = rootNode.SelectSingleNode("IsLandscapeOrientation")?.InnerText;
             IsLandscapeOrientation = bool.TryParse(landscapeOrientationText, out bool orient) && orient;
 
+            Version = System.Enum.TryParse(rootNode.SelectSingleNode("Version")?.InnerText, out ExcelVersion version) ? version : ExcelVersion.Excel2007;
             string creationDateText = rootNode.SelectSingleNode("CreationDate")?.InnerText;
+            CreationDate = DateTime.TryParse(creationDateText, out DateTime creationDate) ? creationDate : (DateTime?)null;
 
             string includeFileHeaderText = rootNode.SelectSingleNode("IncludeFileHeader")?.InnerText;
             IncludeFileHeader = bool.TryParse(includeFileHeaderText, out bool fileHeader) && fileHeader;
@@ -164,6 +166,7 @@ namespace SelsaRen.Pump.Engine.Configuration
         {
             base.SaveXml(rootNode);
             CreateXmlElement(rootNode, "Format", ExportFileFormat.Excel.GetDescription());
+            CreateXmlElement(rootNode, "Version", Version.ToString());
 
             CreateXmlElement(rootNode    , "IncludeHeader", IncludeHeader.ToString());
             CreateXmlElement(rootNode     , "HeaderForegroundColor", HeaderForegroundColor.ToArgb().ToString());

@@ -79,7 +79,7 @@ namespace SelsaRen.Pump.Engine.Export
 					SetPageSettings(document.Sections[i]);
 				}
 
-				if (m_configuration.Version == WordVersion.Word97)
+				if (m_configuration.Version == WordVersion.Word2003)
 				{
 					document.SaveDocument(this.ExportFilePath, DocumentFormat.Doc);
 				}
@@ -132,7 +132,7 @@ namespace SelsaRen.Pump.Engine.Export
 			get
 			{
 				var extension = string.Empty;
-				if (m_configuration.Version == WordVersion.Word97)
+				if (m_configuration.Version == WordVersion.Word2003)
 				{
 					extension = "doc";
 				}

@@ -117,11 +117,11 @@ namespace SelsaRen.Pump.Engine.Configuration
             CreateXmlElement(rootNode, "OddDataRowBackgroundColor", OddDataRowBackgroundColor.ToArgb().ToString());
             //style
             XmlElement evenFontEle = rootNode?.OwnerDocument?.CreateElement("EvenFont");
-            EvenDataRowFont.SaveXml(rootNode);
+            EvenDataRowFont.SaveXml(evenFontEle);
             rootNode.AppendChild(evenFontEle);
 
             XmlElement oddFontEle = rootNode?.OwnerDocument?.CreateElement("OddFont");
-            OddDataRowFont.SaveXml(rootNode);
+            OddDataRowFont.SaveXml(oddFontEle);
             rootNode.AppendChild(oddFontEle);
 
             CreateXmlElement(rootNode, "Date", Date);
@@ -159,9 +159,9 @@ namespace SelsaRen.Pump.Engine.Configuration
             OddDataRowForegroundColor = rootNode.ColorFromXml("OddDataRowForegroundColor");
             OddDataRowBackgroundColor = rootNode.ColorFromXml("OddDataRowBackgroundColor");
 
-            EvenDataRowFont.ReadXml(rootNode);
+            EvenDataRowFont.ReadXml(rootNode.SelectSingleNode("EvenFont"));
 
-            OddDataRowFont.ReadXml(rootNode);
+            OddDataRowFont.ReadXml(rootNode.SelectSingleNode("OddFont"));
 
             XmlNode headerFontEle = rootNode.SelectSingleNode("HeaderFont");
             HeaderFont.ReadXml(headerFontEle);

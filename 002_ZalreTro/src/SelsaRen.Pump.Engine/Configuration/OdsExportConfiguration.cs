@@ -226,6 +226,7 @@ namespace SelsaRen.Pump.Engine.Configuration
 
             XmlNode oddFontEle = rootNode.SelectSingleNode("OddFont");
             OddDataRowFont.ReadXml(oddFontEle);
+            HeaderFont.ReadXml(rootNode.SelectSingleNode("HeaderFont"));
             BorderColor = rootNode.ColorFromXml("BorderColor");
             string borderWidth = rootNode.SelectSingleNode("BorderWidth")?.InnerText;
             BorderWidth = !float.TryParse(borderWidth, out float width) ? 0 : width;

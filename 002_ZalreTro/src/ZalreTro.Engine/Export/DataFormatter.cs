@@ -223,7 +223,7 @@ namespace SelsaRen.Pump.Engine.Export
         private static string FormatBinary(object value)
         {
             byte[] bytes = (byte[])value;
-            return bytes.Length > 0 ? BinaryDataFormatter.Format(bytes, upperCase: true) 
+            return bytes.Length > 0 ? BinaryDataFormatter.Format(bytes, includeHexPrefix: true) 
                 : string.Empty;
         }
 

@@ -340,7 +340,7 @@ namespace SelsaRen.Pump.Engine.Export
         /// <summary>Converts the byte array to a string.</summary>
         private static string Convert(byte[] bytes)
         {
-            return bytes.Length > 0 ? BinaryDataFormatter.Format(bytes, upperCase: true) 
+            return bytes.Length > 0 ? BinaryDataFormatter.Format(bytes, includeHexPrefix: true) 
                 : string.Empty;
         }
 

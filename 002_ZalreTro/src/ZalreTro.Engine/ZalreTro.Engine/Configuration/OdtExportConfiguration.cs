@@ -319,9 +319,7 @@ namespace SelsaRen.Pump.Engine.Configuration
             bool.TryParse(sOrientation, out bool bOrientation);
             IsLandscapeOrientation = bOrientation;
 
-            string sIncludeHeader = rootNode.SelectSingleNode("IncludeFileHeader")?.InnerText;
-            bool.TryParse(sIncludeHeader, out bResult);
-            IncludeHeader = bResult;
+            Header = rootNode.SelectSingleNode("Header")?.InnerText;
 
             Footer = rootNode.SelectSingleNode("Footer")?.InnerText;
 

@@ -209,6 +209,7 @@ namespace SelsaRen.Pump.Engine.Configuration
         {
             base.SaveXml(rootNode);
             CreateXmlElement(rootNode, "Format", ExportFileFormat.Word.GetDescription());
+            CreateXmlElement(rootNode, "Version", Version.ToString());
             CreateXmlElement(rootNode, "IncludeHeader", IncludeHeader.ToString());
 
             CreateXmlElement(rootNode, "HeaderForegroundColor", HeaderForegroundColor.ToArgb().ToString());
@@ -277,6 +278,7 @@ namespace SelsaRen.Pump.Engine.Configuration
 
             bool.TryParse(rootNode.SelectSingleNode("IncludeHeader").InnerText, out bool bResult);
             IncludeHeader = bResult;
+            Version = System.Enum.TryParse(rootNode.SelectSingleNode("Version")?.InnerText, out WordVersion version) ? version : WordVersion.Word2007;
 
             HeaderForegroundColor = rootNode.ColorFromXml("HeaderForegroundColor");
 
@@ -323,11 +325,7 @@ namespace SelsaRen.Pump.Engine.Configuration
             bool.TryParse(sOrientation, out bool bOrientation);
             IsLandscapeOrientation = bOrientation;
 
-            _ = rootNode.SelectSingleNode("CreationDate").InnerText;
-
-            string sIncludeHeader = rootNode.SelectSingleNode("IncludeFileHeader").InnerText;
-            bool.TryParse(sIncludeHeader, out bResult);
-            IncludeHeader = bResult;
+            Header = rootNode.SelectSingleNode("Header")?.InnerText;
 
             Footer = rootNode.SelectSingleNode("Footer").InnerText;
 

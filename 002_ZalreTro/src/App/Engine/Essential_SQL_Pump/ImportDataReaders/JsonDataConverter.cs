@@ -19,7 +19,7 @@ namespace SelsaRen.Pump.Engine.Import
 
         protected override byte[] ConvertToByteArray(string value)
         {
-            return Convert.FromBase64String(value);
+            return System.Convert.FromBase64String(value);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace SelsaRen.Pump.Engine.Configuration
             Database = rootNode.SelectSingleNode("Database")?.InnerText;
             Username = rootNode.SelectSingleNode("Username")?.InnerText;
             var password = rootNode.SelectSingleNode("Password")?.InnerText;
-            Password = Crypto.Decrypt(password);
+            Password = Crypto2.Decrypt(password);
             string createNewTable = rootNode.SelectSingleNode("CreateNewTable")?.InnerText;
             CreateNewTable = bool.TryParse(createNewTable, out var n) && n;
         }
@@ -30,7 +30,7 @@ namespace SelsaRen.Pump.Engine.Configuration
             CreateXmlElement(rootNode, "ServerName", ServerName);
             CreateXmlElement(rootNode, "Database", Database);
             CreateXmlElement(rootNode, "Username", Username);
-            var passEncrypted = Crypto.Encrypt(Password);
+            var passEncrypted = Crypto2.Encrypt(Password);
             CreateXmlElement(rootNode, "Password", passEncrypted);
             CreateXmlElement(rootNode, "CreateNewTable", CreateNewTable.ToString());
         }
