@@ -157,24 +157,22 @@ namespace SelsaRen.Pump.Core
                 {ExportFormat = ExportFileFormat.Html, ExportConfig = new HtmlExportConfiguration()},
             [ExportFileFormat.Json.GetDescription()] = new ExportHelperModel
                 {ExportFormat = ExportFileFormat.Json, ExportConfig = new JsonExportConfiguration()},
-            [ExportFileFormat.MdbAccess2000.GetDescription()] = new ExportHelperModel
-                {ExportFormat = ExportFileFormat.MdbAccess2000, ExportConfig = new AccessExportConfiguration()},
-            [ExportFileFormat.XlsxExcel2007.GetDescription()] = new ExportHelperModel
-                {ExportFormat = ExportFileFormat.XlsxExcel2007, ExportConfig = new ExcelExportConfiguration()},
-            [ExportFileFormat.DocOffice2007.GetDescription()] = new ExportHelperModel
-                {ExportFormat = ExportFileFormat.DocOffice2007, ExportConfig = new WordExportConfiguration()},
+            [ExportFileFormat.Access.GetDescription()] = new ExportHelperModel
+                {ExportFormat = ExportFileFormat.Access, ExportConfig = new AccessExportConfiguration()},
+            [ExportFileFormat.Blob.GetDescription()] = new ExportHelperModel
+                {ExportFormat = ExportFileFormat.Blob, ExportConfig = new BlobExportConfiguration()},
+            [ExportFileFormat.Word.GetDescription()] = new ExportHelperModel
+                {ExportFormat = ExportFileFormat.Word, ExportConfig = new WordExportConfiguration()},
             [ExportFileFormat.Ods.GetDescription()] = new ExportHelperModel
                 {ExportFormat = ExportFileFormat.Ods, ExportConfig = new OdsExportConfiguration()},
             [ExportFileFormat.Odt.GetDescription()] = new ExportHelperModel
                 {ExportFormat = ExportFileFormat.Odt, ExportConfig = new OdtExportConfiguration()},
-            [ExportFileFormat.Doc.GetDescription()] = new ExportHelperModel
-                {ExportFormat = ExportFileFormat.Doc, ExportConfig = new WordExportConfiguration()},
             [ExportFileFormat.Excel.GetDescription()] = new ExportHelperModel
-                {ExportFormat = ExportFileFormat.Excel, ExportConfig = new WordExportConfiguration()},
+                {ExportFormat = ExportFileFormat.Excel, ExportConfig = new ExcelExportConfiguration()},
             [ExportFileFormat.Sql.GetDescription()] = new ExportHelperModel
                 {ExportFormat = ExportFileFormat.Sql, ExportConfig = new SqlExportConfiguration()},
-            [ExportFileFormat.Txt.GetDescription()] = new ExportHelperModel
-                {ExportFormat = ExportFileFormat.Txt, ExportConfig = new TextExportConfiguration()},
+            [ExportFileFormat.Text.GetDescription()] = new ExportHelperModel
+                {ExportFormat = ExportFileFormat.Text, ExportConfig = new TextExportConfiguration()},
             [ExportFileFormat.Xml.GetDescription()] = new ExportHelperModel
                 {ExportFormat = ExportFileFormat.Xml, ExportConfig = new XmlExportConfiguration()}
         };

@@ -155,7 +155,7 @@ namespace SelsaRen.Pump.Core
         /// <param name="config">Configuration</param>
         private void CheckForPrimaryKey(ImportConfiguration config)
         {
-            if (config.Mode != ImportMode.Append && config.Mode != ImportMode.Update && config.Mode != ImportMode.Upsert)
+            if (config.Mode != ImportMode.Append && config.Mode != ImportMode.Update && config.Mode != ImportMode.AppendOrUpdate)
             {
                 return;
             }

@@ -94,7 +94,7 @@ namespace SelsaRen.Pump.UI.Forms
         private void BtnOk_Clicked()
         {
             //Check if the server and database are set before allowing the form to close
-            if(Project.ExportFileFormat == ExportFileFormat.SqlServerDatabase)
+            if(Project.ExportFileFormat == ExportFileFormat.Database)
             {
                 object configuration = Project.ExportConfiguration;
 
@@ -127,7 +127,7 @@ namespace SelsaRen.Pump.UI.Forms
                 scriptParser.AddExportPrePostQuery(Project.ExportConfiguration, script);
 
             //Set header to the xlsx format
-            if (Project.ExportFileFormat == ExportFileFormat.Xlsx)
+            if (Project.ExportFileFormat == ExportFileFormat.Excel)
             {
                 ExcelExportConfiguration configuration = (ExcelExportConfiguration)Project.ExportConfiguration;
 
@@ -139,7 +139,7 @@ namespace SelsaRen.Pump.UI.Forms
             }
 
             //Set header to the ODS format
-            if (Project.ExportFileFormat == ExportFileFormat.ODS)
+            if (Project.ExportFileFormat == ExportFileFormat.Ods)
             {
                 OdsExportConfiguration configuration = (OdsExportConfiguration)Project.ExportConfiguration;
 
@@ -151,7 +151,7 @@ namespace SelsaRen.Pump.UI.Forms
             }
             
             //Set header to the SQL format
-            if (Project.ExportFileFormat == ExportFileFormat.SQL)
+            if (Project.ExportFileFormat == ExportFileFormat.Sql)
             {
                 SqlExportConfiguration configuration = new SqlExportConfiguration();
 

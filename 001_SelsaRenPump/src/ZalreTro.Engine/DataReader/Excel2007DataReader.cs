@@ -156,13 +156,13 @@ namespace SelsaRen.Pump.Core.DataReader
 
 			switch (m_headerType)
 			{
-				case ExcelHeaderType.FirstRow:
+				case ExcelHeaderType.FirstRowInRange:
 					if(m_importByRows)
 						headersOutputRow = Convert.ToInt32(startCellAddress.RowIndex);
 					else
 						headersOutputColumn = Convert.ToInt32(startCellAddress.ColumnIndex);
 					break;
-				case ExcelHeaderType.SpecificRow:
+				case ExcelHeaderType.RowInDocument:
 					if(m_importByRows)
 						headersOutputRow = Convert.ToInt32(m_headerPosition);
 					else
@@ -200,10 +200,10 @@ namespace SelsaRen.Pump.Core.DataReader
 
 		private bool CheckIsHeaderRow(Cell startCellAddress, int outputRow)
 		{
-			if (m_headerType == ExcelHeaderType.NoHeader)
+			if (m_headerType == ExcelHeaderType.None)
 				return false;
 
-			if (m_headerType == ExcelHeaderType.FirstRow)
+			if (m_headerType == ExcelHeaderType.FirstRowInRange)
 				return outputRow == 0;
 
 			// specific row was selected

@@ -50,7 +50,7 @@ namespace SelsaRen.Pump.Core
 
         public bool ExportAllRows { get; set; } = true;
 
-        public ExportFileFormat ExportFileFormat { get; set; } = ExportFileFormat.NONE;
+        public ExportFileFormat ExportFileFormat { get; set; } = ExportFileFormat.None;
 
         public bool IsSingleTransaction { get; set; } = true;
 
@@ -155,7 +155,7 @@ namespace SelsaRen.Pump.Core
         {
             get
             {
-                return !ExportFileFormat.Equals(ExportFileFormat.NONE);
+                return !ExportFileFormat.Equals(ExportFileFormat.None);
             }
         }
 
@@ -256,7 +256,7 @@ namespace SelsaRen.Pump.Core
 
             WriteLoginInfo(m_xmlRoot.AppendChild(m_xmlRoot.OwnerDocument.CreateElement(XmlStrings.LOGIN_NODE)));
 
-            if (SelectedActionType.Equals(ActionType.EXPORT))
+            if (SelectedActionType.Equals(ActionType.Export))
             {
                 WriteExportInfo(m_xmlRoot.AppendChild(m_xmlRoot.OwnerDocument.CreateElement(XmlStrings.PROJECT_NODE)));
             }
@@ -600,16 +600,16 @@ namespace SelsaRen.Pump.Core
         {
             if (projectNode == null) return;
 
-            if (projectNode.SelectSingleNode(XmlStrings.TYPE_NODE).InnerText == ActionType.EXPORT.ToString())
+            if (projectNode.SelectSingleNode(XmlStrings.TYPE_NODE).InnerText == ActionType.Export.ToString())
             {
-                SelectedActionType = ActionType.EXPORT;
-                Options.SelectedActionType = ActionType.EXPORT;
+                SelectedActionType = ActionType.Export;
+                Options.SelectedActionType = ActionType.Export;
                 ReadExportInfo(projectNode);
             }
             else
             {
-                SelectedActionType = ActionType.IMPORT;
-                Options.SelectedActionType = ActionType.IMPORT;
+                SelectedActionType = ActionType.Import;
+                Options.SelectedActionType = ActionType.Import;
                 ReadImportInfo(projectNode);
             }
         }

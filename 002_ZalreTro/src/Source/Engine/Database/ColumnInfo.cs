@@ -42,5 +42,7 @@ namespace SelsaRen.Pump.Engine.Database
         public bool IsPrimaryKey { get; private set; }
 
         public SqlColumn BaseColumn { get; private set; }
+
+        public SqlTable BaseTable => BaseColumn.Parent as SqlTable;
     }
 }

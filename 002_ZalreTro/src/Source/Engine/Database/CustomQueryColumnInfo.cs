@@ -58,5 +58,7 @@ namespace SelsaRen.Pump.Engine.Database
         public int Length => m_length;
 
         public SqlColumn BaseColumn { get; set; }
+
+        public SqlTable BaseTable => BaseColumn?.Parent as SqlTable;
     }
 }

@@ -31,5 +31,10 @@ namespace SelsaRen.Pump.Engine.Database
         /// Gets base column for further manipulation.
         /// </summary>
         SqlColumn BaseColumn { get; }
+
+        /// <summary>
+        /// Gets the table of the base column (null for a view or a query column).
+        /// </summary>
+        SqlTable BaseTable { get; }
     }
 }

@@ -328,10 +328,10 @@ namespace SelsaRen.Pump.UI.Controls.Import
             //Import mode radio group
             rgImportMode.Properties.Items.Clear();
             rgImportMode.Properties.Items.AddRange(new RadioGroupItem[] {
-                    new RadioGroupItem(ImportMode.Insert, "Insert new"),
+                    new RadioGroupItem(ImportMode.Append, "Insert new"),
                     new RadioGroupItem(ImportMode.Repopulate, "Repopulate"),
                     new RadioGroupItem(ImportMode.Update, "Update"),
-                    new RadioGroupItem(ImportMode.UpsertData, "Update and/or insert new"),
+                    new RadioGroupItem(ImportMode.AppendOrUpdate, "Update and/or insert new"),
                     new RadioGroupItem(ImportMode.Delete, "Delete")           
             });
 

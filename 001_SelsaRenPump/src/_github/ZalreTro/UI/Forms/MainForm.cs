@@ -203,7 +203,7 @@ namespace SelsaRen.Pump.UI.Forms
                     if (newProjectForm.SelectedActionType == ActionType.Export)
                     {
                         ToggleExportItems();
-                        this.Project.ExportFileFormat = ExportFileFormat.Txt;
+                        this.Project.ExportFileFormat = ExportFileFormat.Text;
                         this.Project.ExportConfiguration = new CsvExportConfiguration();
                     }
                     else if (newProjectForm.SelectedActionType == ActionType.Import)

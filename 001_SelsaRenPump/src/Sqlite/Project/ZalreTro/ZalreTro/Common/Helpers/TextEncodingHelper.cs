@@ -18,7 +18,7 @@ namespace SelsaRen.Pump.Core.Helpers
                 new ComboBoxItem<SelsaRen.Pump.Engine.Configuration.TextEncoding>()
                     {Value = SelsaRen.Pump.Engine.Configuration.TextEncoding.Unicode, Text = "Unicode"},
                 new ComboBoxItem<SelsaRen.Pump.Engine.Configuration.TextEncoding>()
-                    {Value = SelsaRen.Pump.Engine.Configuration.TextEncoding.Ascii, Text = "ASCII"},
+                    {Value = SelsaRen.Pump.Engine.Configuration.TextEncoding.ASCII, Text = "ASCII"},
                 new ComboBoxItem<SelsaRen.Pump.Engine.Configuration.TextEncoding>()
                     {Value = SelsaRen.Pump.Engine.Configuration.TextEncoding.Utf7, Text = "Utf7"},
                 new ComboBoxItem<SelsaRen.Pump.Engine.Configuration.TextEncoding>()
@@ -40,7 +40,7 @@ namespace SelsaRen.Pump.Core.Helpers
         {
             if (comboBox.EditValue.ToString().Equals("ASCII"))
             {
-                return SelsaRen.Pump.Engine.Configuration.TextEncoding.Ascii;
+                return SelsaRen.Pump.Engine.Configuration.TextEncoding.ASCII;
             }
             else if (comboBox.EditValue.ToString().Equals("Default"))
             {
@@ -69,7 +69,7 @@ namespace SelsaRen.Pump.Core.Helpers
         {
             switch (GetSelectedEncoding(comboBox))
             {
-                case SelsaRen.Pump.Engine.Configuration.TextEncoding.Ascii:
+                case SelsaRen.Pump.Engine.Configuration.TextEncoding.ASCII:
                     return System.Text.Encoding.ASCII;
                 case SelsaRen.Pump.Engine.Configuration.TextEncoding.Default:
                     return System.Text.Encoding.Default;
@@ -103,7 +103,7 @@ namespace SelsaRen.Pump.Core.Helpers
         {
             switch (encoding)
             {
-                case SelsaRen.Pump.Engine.Configuration.TextEncoding.Ascii:
+                case SelsaRen.Pump.Engine.Configuration.TextEncoding.ASCII:
                     return System.Text.Encoding.ASCII;
                 case SelsaRen.Pump.Engine.Configuration.TextEncoding.Unicode:
                     return System.Text.Encoding.Unicode;
