@@ -1,10 +1,10 @@
 // A stand-in for DevExpress.XtraRichEdit (DevExpress Word Processing Document API), written for this project.
 // Writes Rich Text Format by hand: nothing at hand writes RTF.
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Text;
 
 namespace DevExpress.XtraRichEdit.API.Native
@@ -124,7 +124,7 @@ namespace DevExpress.XtraRichEdit.API.Native
                 return;
             }
 
-            m_body.Append("\\brdrs\\brdrw").Append(System.Math.Min(75, System.Math.Max(1, Twips(border.LineThickness))));
+            m_body.Append("\\brdrs\\brdrw").Append(Math.Min(75, Math.Max(1, Twips(border.LineThickness))));
             m_body.Append("\\brdrcf").Append(ColorIndex(border.LineColor.IsEmpty ? Color.Black : border.LineColor));
         }
 
@@ -151,7 +151,7 @@ namespace DevExpress.XtraRichEdit.API.Native
                 font = m_fonts.Count;
                 m_fonts.Add(format.FontName);
             }
-            m_body.Append("\\f").Append(font).Append("\\fs").Append((int)System.Math.Round(format.FontSize * 2));
+            m_body.Append("\\f").Append(font).Append("\\fs").Append((int)Math.Round(format.FontSize * 2));
             m_body.Append(format.Bold ? "\\b" : string.Empty).Append(format.Italic ? "\\i" : string.Empty);
             m_body.Append(format.Underline != UnderlineType.None ? "\\ul" : string.Empty);
             if (!format.ForeColor.IsEmpty)
@@ -213,7 +213,7 @@ namespace DevExpress.XtraRichEdit.API.Native
 
         private static int Twips(float points)
         {
-            return (int)System.Math.Round(points * 20);
+            return (int)Math.Round(points * 20);
         }
     }
 }
