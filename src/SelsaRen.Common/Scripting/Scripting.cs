@@ -166,7 +166,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>Counts the rows of a table or view with COUNT_BIG(*).</summary>
         internal long CountRows(SqlCommentedObject obj)
         {
-            return WithConnection(() => Convert.ToInt64(Query(string.Format(RowCountQuery, obj.QualifiedName)).First().GetValue(0)));
+            return WithConnection(() => Convert.ToInt64(Query(string.Format(RowCountQuery, obj.QualifiedName)).Select(row => row.GetValue(0)).First()));
         }
 
         private static SqlCommentedObject Find(IEnumerable<SqlCommentedObject> candidates, string owner, string name, StringComparison comparison)

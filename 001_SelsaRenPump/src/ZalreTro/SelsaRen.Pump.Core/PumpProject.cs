@@ -531,7 +531,7 @@ namespace SelsaRen.Pump.Core
 
                 if (session.StoreEncryptedPassword)
                 {
-                    session.Password = Crypto.Decrypt(connValues.Attributes[XmlStrings.LOGIN_CONNECTION_PASSWORD_ATTRIBUTE].Value);
+                    session.Password = Crypto2.Decrypt(connValues.Attributes[XmlStrings.LOGIN_CONNECTION_PASSWORD_ATTRIBUTE].Value);
                 }
             }
             session.DatabaseName = connValues.Attributes[XmlStrings.LOGIN_CONNECTION_DATABASE_ATTRIBUTE].Value;
@@ -685,7 +685,7 @@ namespace SelsaRen.Pump.Core
                 if (info.StoreEncryptedPassword)
                 {
                     connValues.Attributes.Append(m_xmlRoot.OwnerDocument.CreateAttribute(
-                            XmlStrings.LOGIN_CONNECTION_PASSWORD_ATTRIBUTE)).Value = Crypto.Encrypt(info.Password);
+                            XmlStrings.LOGIN_CONNECTION_PASSWORD_ATTRIBUTE)).Value = Crypto2.Encrypt(info.Password);
                 }
             }
 

@@ -321,6 +321,7 @@ namespace SelsaRen.Pump.Engine.Export
                 // Export the current table data record...
                 await ExportDataRecordAsync().ConfigureAwait(continueOnCapturedContext: false);
                 ExportRecordIndex++;
+                m_progressReporter.Report(ExportRecordIndex);
             }
             catch (Exception exception)
             {

@@ -106,6 +106,7 @@ namespace SelsaRen.Pump.Engine.Import
                     m_importedRowCount += rowCount;
                 else
                     ImportedRowCount += rowCount;
+                m_progressReporter.Report(Configuration.IsSingleTransaction ? m_importedRowCount : ImportedRowCount);
             }
             catch (Exception ex)
             {
