@@ -37,10 +37,15 @@ namespace SelsaRen.Pump.Tests.Support
 
         public string Folder { get; }
 
-        public ConnectionConfiguration Configuration => new ConnectionConfiguration
+        public ConnectionConfiguration Configuration
         {
-            ServerName = Server, InitialCatalog = Name, UserId = Login, Password = Password
-        };
+            get
+            {
+                var configuration = new ConnectionConfiguration { ServerName = Server, InitialCatalog = Name, UserId = Login, Password = Password };
+                configuration.AddParameter("ConnectRetryCount", "0");
+                return configuration;
+            }
+        }
 
         public DatabaseConnector Connect() => new DatabaseConnector(Configuration);
 

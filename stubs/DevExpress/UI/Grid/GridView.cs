@@ -826,7 +826,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             gridColumn.AutoSizeMode = fill ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.None;
             if (fill)
             {
-                gridColumn.FillWeight = Math.Max(1, Math.Min(1000, width));
+                // the weights of a grid may add up to 65535 at most
+                gridColumn.FillWeight = Math.Max(1, Math.Min(60000 / Math.Max(1, Columns.Count), width));
             }
         }
 
