@@ -4,7 +4,7 @@ namespace SelsaRen.Pump.Core.Helpers
 {
     public static class ColumnHelpers
     {
-        public static string GetKeys(SqlColumn column, SqlTable table)
+        public static string GetKeys(this SqlColumn column, SqlTable table)
         {
             return $"{GetPK(column)} {GetFK(column, table)}";
         }
@@ -49,7 +49,7 @@ namespace SelsaRen.Pump.Core.Helpers
             return false;
         }
 
-        public static bool UniqueIndex(SqlColumn column)
+        public static bool UniqueIndex(this SqlColumn column)
         {
             SqlTable table = column.Parent as SqlTable;
             if (table != null)

@@ -262,6 +262,8 @@ namespace SqlServerStandIn
                     throw new SqlError(2812, $"Could not find stored procedure '{procedure}'.");
                 case "INSERT" when second == "BULK":
                     return InsertBulk(session, t);
+                case "MERGE":
+                    return Merge(session, t, parameters);
                 default:
                     return Query(session, t, parameters, 0);
             }

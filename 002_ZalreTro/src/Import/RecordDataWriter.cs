@@ -54,7 +54,14 @@ namespace SelsaRen.Pump.Engine.Import
             if (m_isFirstDataRecord)
             {
                 if (Configuration.Mode == ImportMode.Repopulate)
-                    await DeleteAsync().ConfigureAwait(false);
+                {
+                    // A script gets the DELETE too, instead of the table losing its rows now.
+                    using (var deleteCommand = CreateCommand())
+                    {
+                        deleteCommand.CommandText = string.Format("DELETE FROM {0}", TargetTableObject.QualifiedName);
+                        await ExecuteOrWrite(deleteCommand, scriptFileName).ConfigureAwait(false);
+                    }
+                }
 
                 m_isFirstDataRecord = false;
             }

@@ -15,7 +15,6 @@ namespace SelsaRen.Pump.Engine.Export
     internal sealed class HtmlDataExporter : TextWriterDataExporter
     {
         private readonly HtmlExportConfiguration m_configuration;
-        private DataFormatter m_dataFormatter;
 
         /// <summary>
         /// Constructor.
@@ -35,11 +34,6 @@ namespace SelsaRen.Pump.Engine.Export
         protected override async Task BeginExportTableDataAsync()
         {
             await base.BeginExportTableDataAsync().ConfigureAwait(false);
-
-            if (m_dataFormatter == null)
-            {
-                m_dataFormatter = new DataFormatter(Configuration.DataFormats ?? CreateDataFormats());
-            }
 
             var builder = new StringBuilder();
             builder.AppendLine("<!DOCTYPE html>");
@@ -86,7 +80,7 @@ namespace SelsaRen.Pump.Engine.Export
 
             foreach (var column in CurrentTable.Columns)
             {
-                var value = m_dataFormatter.Format(GetDataRecordValue(column), column.DbType);
+                var value = GetFormattedDataRecordValue(column);
                 builder.Append(IsNumber(column.DbType) ? "<td class=\"number\">" : "<td>")
                        .Append(Encode(value))
                        .Append("</td>");
@@ -122,24 +116,10 @@ namespace SelsaRen.Pump.Engine.Export
         protected override string ExportFileExtension => "html";
 
         /// <summary>
-        /// Creates the data formats from the HTML options; they are used when no general data formats are set.
-        /// A non-zero Boolean or Null option writes TRUE/FALSE or NULL in upper case.
+        /// Gets the data formats made from the HTML value options.
         /// </summary>
-        /// <returns>Data formats.</returns>
-        private ExportDataFormats CreateDataFormats()
-        {
-            return new ExportDataFormats
-            {
-                IntegerFormat = m_configuration.Integer,
-                FloatFormat = m_configuration.Float,
-                CurrencyFormat = m_configuration.Currency,
-                DateFormat = m_configuration.Date,
-                DateTimeFormat = m_configuration.DateTime,
-                TimeFormat = m_configuration.Time,
-                IsBooleanUppercase = m_configuration.Boolean != 0,
-                IsNullUppercase = m_configuration.Null != 0
-            };
-        }
+        protected override ExportDataFormats DefaultDataFormats => CreateDataFormats(m_configuration.Integer, m_configuration.Float,
+            m_configuration.Currency, m_configuration.Date, m_configuration.DateTime, m_configuration.Time, m_configuration.Boolean, m_configuration.Null);
 
         /// <summary>
         /// Gets the CSS border declaration of the table cells.

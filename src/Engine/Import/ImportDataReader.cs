@@ -265,6 +265,10 @@ namespace SelsaRen.Pump.Engine.Import
 
         private object ConvertValue(object value, ISqlTabledObjectColumn column)
         {
+            // A value of no type (such as an empty spreadsheet cell) is NULL...
+            if (value is IConvertible convertible && convertible.GetTypeCode() == TypeCode.Empty)
+                return DBNull.Value;
+
             var dbType = DatabaseConnector.GetColumnType(column);
             try
             {

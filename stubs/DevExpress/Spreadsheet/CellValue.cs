@@ -17,7 +17,8 @@ namespace DevExpress.Spreadsheet
 
     /// <summary>
     /// Immutable value of a cell; numbers with a date or time format are date-time values.
-    /// It converts like its <see cref="ToObject"/> result (IConvertible), so importers can hand it on as is.
+    /// It converts like its <see cref="ToObject"/> result (IConvertible), so importers can hand it on as is;
+    /// a date-time or number converts to a TimeSpan as its time of day.
     /// </summary>
     public sealed class CellValue : IConvertible
     {
@@ -190,7 +191,13 @@ namespace DevExpress.Spreadsheet
         sbyte IConvertible.ToSByte(IFormatProvider provider) { return Convert.ToSByte(ToObject(), provider); }
         float IConvertible.ToSingle(IFormatProvider provider) { return Convert.ToSingle(ToObject(), provider); }
         string IConvertible.ToString(IFormatProvider provider) { return Convert.ToString(ToObject(), provider) ?? string.Empty; }
-        object IConvertible.ToType(Type conversionType, IFormatProvider provider) { return Convert.ChangeType(ToObject(), conversionType, provider); }
+        object IConvertible.ToType(Type conversionType, IFormatProvider provider)
+        {
+            // A time of day is a date-time (or serial number) whose day is left out
+            return conversionType == typeof(TimeSpan) && (IsDateTime || IsNumeric)
+                ? DateTimeValue.TimeOfDay
+                : Convert.ChangeType(ToObject(), conversionType, provider);
+        }
         ushort IConvertible.ToUInt16(IFormatProvider provider) { return Convert.ToUInt16(ToObject(), provider); }
         uint IConvertible.ToUInt32(IFormatProvider provider) { return Convert.ToUInt32(ToObject(), provider); }
         ulong IConvertible.ToUInt64(IFormatProvider provider) { return Convert.ToUInt64(ToObject(), provider); }

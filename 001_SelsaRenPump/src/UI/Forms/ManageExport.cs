@@ -153,7 +153,7 @@ namespace SelsaRen.Pump.UI.Forms
             //Set header to the SQL format
             if (Project.ExportFileFormat == ExportFileFormat.Sql)
             {
-                SqlExportConfiguration configuration = new SqlExportConfiguration();
+                SqlExportConfiguration configuration = (SqlExportConfiguration)Project.ExportConfiguration;
 
                 configuration.IncludeFileHeader = GuiOptions.Instance.Header;
                 configuration.SetFileHeaderOptions(GuiOptions.Instance.Header, GuiOptions.Instance.Author, GuiOptions.Instance.AuthorText,

@@ -99,6 +99,8 @@ namespace SelsaRen.Pump.UI
 
         public bool TelemetryOn { get; set; } = true;
 
+        public string InternetCheckAddress { get; set; } = "127.0.0.1";
+
         #endregion
 
         #region Constructors

@@ -125,7 +125,7 @@ namespace SelsaRen.Pump.Engine.Import
             }
 
             // Replace whitespace and tabs when importing documents
-            return cellValue.Replace(" ", string.Empty).Replace("\\t", string.Empty);
+            return cellValue.Replace(" ", string.Empty).Replace("\t", string.Empty);
         }
 
         #endregion

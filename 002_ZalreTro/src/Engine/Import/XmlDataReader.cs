@@ -63,6 +63,12 @@ namespace SelsaRen.Pump.Engine.Import
         /// </summary>
         protected override async Task<bool> ReadValuesAsync()
         {
+            // XNode.ReadFrom leaves the reader on the node after the element read last.
+            if (TryReadData())
+            {
+                return true;
+            }
+
             while (await m_xmlReader.ReadAsync().ConfigureAwait(false))
             {
                 if (TryReadData())
@@ -79,6 +85,12 @@ namespace SelsaRen.Pump.Engine.Import
         /// </summary>
         protected override bool ReadValues()
         {
+            // XNode.ReadFrom leaves the reader on the node after the element read last.
+            if (TryReadData())
+            {
+                return true;
+            }
+
             while (m_xmlReader.Read())
             {
                 if (TryReadData())

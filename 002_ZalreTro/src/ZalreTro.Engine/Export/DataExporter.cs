@@ -43,6 +43,7 @@ namespace SelsaRen.Pump.Engine.Export
             CheckConfiguration();
 
             // Begin...
+            await ExecuteQueriesAsync(Configuration.PreQueries).ConfigureAwait(continueOnCapturedContext: false);
             List<ExportTable> tables = ExportTables.ToList();
             foreach (ExportTable table in tables)
             {
@@ -68,6 +69,7 @@ namespace SelsaRen.Pump.Engine.Export
             
             // End...
             ReleaseExportResources();
+            await ExecuteQueriesAsync(Configuration.PostQueries).ConfigureAwait(continueOnCapturedContext: false);
         }
 
         /// <summary>The path to the last exported file.</summary>
@@ -347,33 +349,28 @@ namespace SelsaRen.Pump.Engine.Export
                     ? m_databaseConnector.SortInDependencyOrder(Configuration.ExportTables)
                     : Configuration.ExportTables;
 
-                foreach (CustomQuery preQuery in Configuration.PreQueries)
-                {
-                    if (preQuery.Text == null)
-                    {
-                        preQuery.ReadScript();
-                    }
-
-                    if (preQuery.Text != "")
-                    {
-                        m_databaseConnector.CreateDataReaderAsync(preQuery);
-                    }
-                    
-                }
                 foreach (ITableInfo tableSpec in exportTables)
                     yield return new ExportTable(tableSpec, m_databaseConnector);
+                foreach (CustomQuery query in Configuration.CustomQueries)
+                    yield return new ExportTable(query, m_databaseConnector);
+            }
+        }
 
-                foreach (CustomQuery postQuery in Configuration.PostQueries)
+        /// <summary>
+        /// Runs the pre- or post-export queries one after the other, each to its end.
+        /// </summary>
+        private async Task ExecuteQueriesAsync(IEnumerable<CustomQuery> queries)
+        {
+            foreach (CustomQuery query in queries)
+            {
+                if (query.Text == null)
                 {
-                    if (postQuery.Text == null)
-                    {
-                        postQuery.ReadScript();
-                    }
+                    query.ReadScript();
+                }
 
-                    if (postQuery.Text != "")
-                    {
-                        m_databaseConnector.CreateDataReaderAsync(postQuery);
-                    }
+                if (query.Text != "")
+                {
+                    await m_databaseConnector.ExecuteScriptAsync(query.Text).ConfigureAwait(continueOnCapturedContext: false);
                 }
             }
         }
@@ -384,7 +381,7 @@ namespace SelsaRen.Pump.Engine.Export
             get
             {
                 if (m_dataFormatter == null)
-                    m_dataFormatter = new DataFormatter(Configuration.DataFormats);
+                    m_dataFormatter = new DataFormatter(Configuration.DataFormats ?? DefaultDataFormats);
                 return m_dataFormatter;
             }
         }

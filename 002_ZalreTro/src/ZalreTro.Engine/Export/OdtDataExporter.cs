@@ -86,6 +86,10 @@ namespace SelsaRen.Pump.Engine.Export
 		private void CreateDocument()
 		{
 			m_document = new TextDocument();
+			//Styles are added to the document they were made for: a new one makes its own
+			m_headerCellStyle = null;
+			m_oddDataCellStyle = null;
+			m_evenDataCellStyle = null;
 
 			//Create a page layout with defined orientation, size, and margins
 			PageLayout pageLayout = new PageLayout();

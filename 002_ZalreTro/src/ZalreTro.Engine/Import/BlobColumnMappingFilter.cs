@@ -14,7 +14,10 @@ namespace SelsaRen.Pump.Engine.Import
 		{
 			var parser = new BlobFilenameTemplateParser(configuration.TargetTable);
 			foreach (var mapping in configuration.TableMapping.ColumnMappings)
+			{
 				m_templates.Add(parser.Parse(mapping.FilenameTemplate));
+				m_columnNames.Add(mapping.ColumnName);
+			}
 		}
 
 		#endregion
@@ -25,6 +28,9 @@ namespace SelsaRen.Pump.Engine.Import
 		{
 			foreach (var column in columns)
 			{
+				if (m_columnNames.Contains(GetName(column), StringComparer.InvariantCultureIgnoreCase))
+					yield return column;
+
 				foreach (var template in m_templates)
 				{
 					if (template.Columns.Any(x => x.Name.Equals(GetName(column), StringComparison.InvariantCultureIgnoreCase)))
@@ -44,6 +50,7 @@ namespace SelsaRen.Pump.Engine.Import
 		#region Private fields
 
 		private readonly List<BlobFilenameTemplateInfo> m_templates = new List<BlobFilenameTemplateInfo>();
+		private readonly List<string> m_columnNames = new List<string>();
 
 		#endregion
 	}

@@ -284,50 +284,50 @@ namespace SelsaRen.Pump.UI.Controls
             switch (importConfig)
             {
                 case XmlImportConfiguration xmlconfig:
-                    importData = await new XmlDataReader(xmlconfig.ImportFile,
+                    importData = await new SelsaRen.Pump.Core.DataReader.XmlDataReader(xmlconfig.ImportFile,
                             xmlconfig.Encoding.TextEncodingToEncoding(),
                             xmlconfig.DataElementName, xmlconfig.ReadDataFromAttributes)
                         .ReadAsync();
                     break;
                 case CsvImportConfiguration csvconfig:
-                    importData = await new CsvDataReader(csvconfig.ImportFile, csvconfig.Encoding.TextEncodingToEncoding(),
+                    importData = await new SelsaRen.Pump.Core.DataReader.CsvDataReader(csvconfig.ImportFile, csvconfig.Encoding.TextEncodingToEncoding(),
                         csvconfig.SeparatorChar,
                         csvconfig.SkipLinesCount, csvconfig.HeaderPosition).ReadAsync();
                     break;
                 case DatabaseImportConfiguration dbconfig:
-                    importData = await new DatabaseDataReader(dbconfig.SourceTable, dbconfig.ServerName, dbconfig.Database,
+                    importData = await new SelsaRen.Pump.Core.DataReader.DatabaseDataReader(dbconfig.SourceTable, dbconfig.ServerName, dbconfig.Database,
                         dbconfig.Username, dbconfig.Password).ReadAsync();
                     break;
                 case DbfImportConfiguration dbfconfig:
-                    new DbfDataReader(dbfconfig.ImportFile);
+                    new SelsaRen.Pump.Core.DataReader.DbfDataReader(dbfconfig.ImportFile);
                     break;
                 case ExcelImportConfiguration excconfig:
-                    importData = await new Excel2007DataReader(excconfig.ImportFile, excconfig.Sheet,
+                    importData = await new SelsaRen.Pump.Core.DataReader.Excel2007DataReader(excconfig.ImportFile, excconfig.Sheet,
                         excconfig.Range, excconfig.ImportByRows, excconfig.HeaderType, excconfig.HeaderPosition).ReadAsync();
                     break;
                 case HtmlImportConfiguration htmlconfig:
-                    importData = await new HtmlDataReader(htmlconfig.ImportFile).ReadAsync();
+                    importData = await new SelsaRen.Pump.Core.DataReader.HtmlDataReader(htmlconfig.ImportFile).ReadAsync();
                     break;
                 case JsonImportConfiguration jsconfig:
-                    importData = await new JsonDataReader(jsconfig.ImportFile, jsconfig.Encoding.TextEncodingToEncoding())
+                    importData = await new SelsaRen.Pump.Core.DataReader.JsonDataReader(jsconfig.ImportFile, jsconfig.Encoding.TextEncodingToEncoding())
                         .ReadAsync();
                     break;
                 case OdsImportConfiguration odsconfig:
-                    importData = await new OdsDataReader(odsconfig.ImportFile, odsconfig.Sheet).ReadAsync();
+                    importData = await new SelsaRen.Pump.Core.DataReader.OdsDataReader(odsconfig.ImportFile, odsconfig.Sheet).ReadAsync();
                     break;
                 case OdtImportConfiguration odtconfig:
-                    importData = await new OdtDataReader(odtconfig.ImportFile).ReadAsync();
+                    importData = await new SelsaRen.Pump.Core.DataReader.OdtDataReader(odtconfig.ImportFile).ReadAsync();
                     break;
                 case SqlImportConfiguration sqlconfig:
-                    importData = await new SqlDataReader(sqlconfig.ImportFile).ReadAsync();
+                    importData = await new SelsaRen.Pump.Core.DataReader.SqlDataReader(sqlconfig.ImportFile).ReadAsync();
                     break;
                 case TextImportConfiguration txtconfig:
-                    importData = await new TextDataReader(txtconfig.ImportFile, txtconfig.Encoding.TextEncodingToEncoding(),
+                    importData = await new SelsaRen.Pump.Core.FormData.TextDataReader(txtconfig.ImportFile, txtconfig.Encoding.TextEncodingToEncoding(),
                         txtconfig.SkipLinesCount, txtconfig.HeaderPosition, txtconfig.FixedWidth, txtconfig.Delimiter)
                         .ReadAsync();
                     break;
                 case WordImportConfiguration wordconfig:
-                    importData = await new WordDataReader(wordconfig.ImportFile, wordconfig.AutoTrimValues).ReadAsync();
+                    importData = await new SelsaRen.Pump.Core.DataReader.WordDataReader(wordconfig.ImportFile, wordconfig.AutoTrimValues).ReadAsync();
                     break;
             }
 
@@ -373,7 +373,7 @@ namespace SelsaRen.Pump.UI.Controls
         /// </summary>
         public void LoadMainGrid()
         {
-            if (MainForm.Instance.Project.Options.SelectedActionType == ActionType.TableToSql)
+            if (MainForm.Instance.Project.Options.SelectedActionType == ActionType.Export)
             {
                 return;
             }

@@ -73,6 +73,7 @@ namespace SelsaRen.Pump.Engine.Import
         {
             try
             {
+                m_scriptFileName = scriptFileName;
                 await BeginImportTableDataAsync().ConfigureAwait(false);
 
                 if (Configuration.IsBulkInsert && string.IsNullOrEmpty(scriptFileName))
@@ -148,7 +149,8 @@ namespace SelsaRen.Pump.Engine.Import
             if (Configuration.CreateNewTable)
                 await CreateNewTableAsync().ConfigureAwait(false);
 
-            if (Configuration.IsBulkInsert)
+            // A script is written record by record, also for a bulk import.
+            if (Configuration.IsBulkInsert && string.IsNullOrEmpty(m_scriptFileName))
                 m_bulkInsertDataWriter = new BulkInsertDataWriter(m_databaseConnector,
                                                                 Configuration,
                                                                 TargetTableColumnFilter);
@@ -396,6 +398,8 @@ namespace SelsaRen.Pump.Engine.Import
         private RecordDataWriter m_recordDataWriter = null;
 
         private long m_importedRowCount = 0;
+
+        private string m_scriptFileName = null;
 
         private TableName m_newTableName = null;
 

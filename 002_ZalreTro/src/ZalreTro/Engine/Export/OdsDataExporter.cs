@@ -251,6 +251,12 @@ namespace SelsaRen.Pump.Engine.Export
         private void CreateSpreadsheet()
         {
             m_spreadsheet = new Spreadsheet();
+            // Styles are added to the spreadsheet they were made for: a new one makes its own...
+            m_headerCellStyle = null;
+            m_dateStyle = null;
+            m_integerNumberStyle = null;
+            m_oddDataCellStyles.Clear();
+            m_evenDataCellStyles.Clear();
             var pageLayout = new PageLayout
             {
                 Name = "Layout",

@@ -370,7 +370,7 @@ namespace SelsaRen.Pump.UI.Controls.Import
                         {
                             return x.ImportConfiguration is DatabaseImportConfiguration dbConfig
                                      ? dbConfig.CreditsAreaEqual(item as DatabaseImportConfiguration)
-                                     : x.FileName.Equals((item as ImportConfiguration)?.ImportFile);
+                                     : x.FileName.Equals(Path.GetFileName((item as ImportConfiguration)?.ImportFile));
                         });
 
                         if (found != null)
@@ -422,7 +422,7 @@ namespace SelsaRen.Pump.UI.Controls.Import
 
             string modeNameFeature = isTableImportMode ? $"TableImportMode" : $"ImportMode";
 
-            var modeValue = isTableImportMode ? rgTable.Properties.Items[rgTable.SelectedIndex].Description : rgImportMode.EditValue.GetDescription();
+            var modeValue = isTableImportMode ? rgTable.Properties.Items[rgTable.SelectedIndex].Description : ((ImportMode)rgImportMode.EditValue).GetDescription();
 
             m_featureClick = new FeatureClick("Import", $"Settings.{modeNameFeature}");
             m_featureClick.AddOrChangeFeature("Mode", modeValue);

@@ -42,6 +42,8 @@ namespace SelsaRen.Pump.UI.Forms
             m_configs = configs;
             Startup();
             script = prePostProcessingScript1;
+            script.PreScript = Engine.Import.DataImporterFactory.PreImportQueries;
+            script.PostScript = Engine.Import.DataImporterFactory.PostImportQueries;
             m_manageImport = new TelemetryFormSensor(this, new List<string>() { DIFFERENT_FILE_TYPES, 
                 MOST_USED_FILE_TYPE });
             m_manageImport.UpdateTelemetryValues += UpdateValues;

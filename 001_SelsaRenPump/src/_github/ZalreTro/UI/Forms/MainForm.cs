@@ -243,7 +243,7 @@ namespace SelsaRen.Pump.UI.Forms
             try
             {
                 Ping AmsPing = new Ping();
-                PingReply PingReply = AmsPing.Send("8.8.8.8");
+                PingReply PingReply = AmsPing.Send(GuiOptions.Instance.InternetCheckAddress);
 
                 return PingReply.Status == IPStatus.Success;
             }

@@ -187,7 +187,7 @@ namespace SelsaRen.Pump.Engine.Import
             {
                 if (m_outputRowCount == -1)
                 {
-                    m_outputRowCount = m_configuration.ImportByRows ? EndCellAddress.RowIndex - StartCellAddress.RowIndex : EndCellAddress.ColumnIndex - StartCellAddress.ColumnIndex + 1;
+                    m_outputRowCount = m_configuration.ImportByRows ? EndCellAddress.RowIndex - StartCellAddress.RowIndex : EndCellAddress.ColumnIndex - StartCellAddress.ColumnIndex;
                     if (m_outputRowCount < 0)
                     {
                         m_outputRowCount = 0;

@@ -40,6 +40,9 @@ namespace SelsaRen.Pump.Engine.Export
         protected override TextEncoding TextEncoding =>
             m_configuration.Encoding;
 
+        protected override ExportDataFormats DefaultDataFormats => CreateDataFormats(m_configuration.Integer, m_configuration.Float,
+            m_configuration.Currency, m_configuration.Date, m_configuration.DateTime, m_configuration.Time, m_configuration.Boolean, m_configuration.Null);
+
         private string CreateHeader() =>
             string.Join(m_configuration.SeparatorChar.ToString(), CurrentTable.Columns.Select(column => column.Name));
 

@@ -70,7 +70,7 @@ namespace SelsaRen.Pump.Engine.Export
                 // add column mappings
                 foreach (ExportTableColumn column in CurrentTable.Columns)
                 {
-                    bulkCopy.ColumnMappings.Add(column.ColumnOrdinal, column.Index);
+                    bulkCopy.ColumnMappings.Add(column.ColumnOrdinal, column.Name);
                 }
 
                 // import data to destination SQL server

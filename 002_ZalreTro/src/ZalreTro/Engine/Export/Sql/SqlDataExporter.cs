@@ -39,7 +39,7 @@ namespace SelsaRen.Pump.Engine.Export
 
         protected override async Task EndExportTableDataAsync()
         {
-            if (m_configuration.Statement == SqlStatement.Merge)
+            if (m_configuration.Statement == SqlStatement.Merge && HasIdentity)
             {
                 var dataBuilder = new StringBuilder();
                 dataBuilder.AppendFormat("SET IDENTITY_INSERT {0} OFF", CurrentTable.QualifiedName);
@@ -90,9 +90,9 @@ namespace SelsaRen.Pump.Engine.Export
                 textBuilder.AppendLine();
             }
 
-            if (m_configuration.UseCreationDate)
+            if (m_configuration.UseCreationDate || m_configuration.CreationDate.HasValue)
             {
-                textBuilder.AppendFormat("Creation date:   {0}", m_configuration.CreationDate);
+                textBuilder.AppendFormat("Creation date:   {0}", m_configuration.CreationDate ?? DateTime.Now);
                 textBuilder.AppendLine();
             }
 
@@ -150,7 +150,7 @@ namespace SelsaRen.Pump.Engine.Export
                     AppendPrint(dataBuilder);
                 }
 
-                if (m_configuration.Statement == SqlStatement.Merge)
+                if (m_configuration.Statement == SqlStatement.Merge && HasIdentity)
                 {
                     dataBuilder.AppendFormat("SET IDENTITY_INSERT {0} ON", CurrentTable.QualifiedName);
                     dataBuilder.AppendLine();
@@ -489,6 +489,11 @@ namespace SelsaRen.Pump.Engine.Export
         private System.Collections.Generic.IEnumerable<ExportTableColumn> ScriptColumns
         {
             get { return CurrentTable.Columns.Where(column => !column.IsHidden && column.DbType != SqlDbType.Timestamp); }
+        }
+
+        private bool HasIdentity
+        {
+            get { return ScriptColumns.Any(column => column.IsIdentity); }
         }
     }
 }

@@ -99,7 +99,7 @@ namespace SelsaRen.Pump.Core.Helpers
             }
         }
 
-        public static System.Text.Encoding TextEncodingToEncoding(SelsaRen.Pump.Engine.Configuration.TextEncoding encoding)
+        public static System.Text.Encoding TextEncodingToEncoding(this SelsaRen.Pump.Engine.Configuration.TextEncoding encoding)
         {
             switch (encoding)
             {

@@ -1,0 +1,33 @@
+namespace SelsaRen.Pump.UI.Controls.Import.Options
+{
+    using Core.DataReader;
+    using Engine.Configuration;
+
+    /// <summary>
+    /// Options of an HTML source (its tables are read): trimming of the values and the number of rows to import.
+    /// </summary>
+    /// <seealso cref="ImportControl" />
+    public class ImportHtmlOptions : ImportControl
+    {
+        /// <summary>
+        /// Initializes a new instance of the class.
+        /// </summary>
+        /// <param name="importFile">The file.</param>
+        public ImportHtmlOptions(string importFile)
+            : base(importFile)
+        {
+            AddDocumentOptions(() => Config);
+        }
+
+        /// <summary>
+        /// Gets the edited configuration.
+        /// </summary>
+        private HtmlImportConfiguration Config => (HtmlImportConfiguration)Configuration;
+
+        /// <inheritdoc />
+        internal override ImportDataReader CreateDataReader()
+        {
+            return new HtmlDataReader(Config.ImportFile);
+        }
+    }
+}
