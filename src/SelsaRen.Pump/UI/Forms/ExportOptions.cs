@@ -187,6 +187,8 @@ namespace SelsaRen.Pump.UI.Forms
         private void AddEditors()
         {
             bool fileHeaderFromOptions = OutputOptions.UsesFileHeader(m_configuration);
+            var format = MainForm.Instance.Project.ExportFileFormat;
+            bool versionFromFormat = format == ExportFileFormat.Pdf || format == ExportFileFormat.Rtf;
             if (fileHeaderFromOptions)
             {
                 var note = new Label { Text = "The file header (author, legal text, date) is set in the application options.", AutoSize = true, ForeColor = SystemColors.GrayText, Margin = new Padding(3, 3, 3, 9) };
@@ -195,7 +197,9 @@ namespace SelsaRen.Pump.UI.Forms
 
             foreach (var property in GetOptions(m_configuration.GetType()))
             {
+                // The PDF and RTF formats are Word configurations of a fixed version
                 if ((fileHeaderFromOptions && OutputOptions.FileHeaderOptions.Contains(property.Name))
+                    || (versionFromFormat && property.Name == "Version")
                     || (m_dataRows != null && (property.Name.StartsWith(RowAppearance.ODD_ROWS) || property.Name.StartsWith(RowAppearance.EVEN_ROWS))))
                 {
                     continue;

@@ -41,6 +41,7 @@ namespace SelsaRen.Pump.UI.Forms
         private RadioGroup rgEditor;
         private TextEdit teEditorPath;
         private TextEdit teEditorArguments;
+        private SimpleButton btnBrowseEditor;
         private RadioGroup rgTheme;
         private SimpleButton btnOk;
         private SimpleButton btnCancel;
@@ -81,6 +82,7 @@ namespace SelsaRen.Pump.UI.Forms
             {
                 rgTheme.Properties.Items.Add(new RadioGroupItem(name, name));
             }
+            rgTheme.Height = 26 * rgTheme.Properties.Items.Count + 4;
             rgTheme.EditValue = theme;
 
             UpdateEnabledState();
@@ -131,7 +133,7 @@ namespace SelsaRen.Pump.UI.Forms
         private void UpdateEnabledState()
         {
             rgDefaultAction.Enabled = Equals(rgErrorHandling.EditValue, ERRORS_PROMPT);
-            teEditorPath.Enabled = teEditorArguments.Enabled = Equals(rgEditor.EditValue, EditorType.NOTEPAD);
+            teEditorPath.Enabled = teEditorArguments.Enabled = btnBrowseEditor.Enabled = Equals(rgEditor.EditValue, EditorType.NOTEPAD);
         }
 
         private void BrowseEditor()
@@ -213,14 +215,13 @@ namespace SelsaRen.Pump.UI.Forms
                 new RadioGroupItem(EditorType.SSMS, "SQL Server Management Studio"));
             teEditorPath = new TextEdit { Name = "teEditorPath", Width = 360 };
             teEditorArguments = new TextEdit { Name = "teEditorArguments", Width = 360 };
-            var btnBrowseEditor = new SimpleButton { Name = "btnBrowseEditor", Text = "Browse..." };
+            btnBrowseEditor = new SimpleButton { Name = "btnBrowseEditor", Text = "Browse..." };
             rgEditor.EditValueChanged += (sender, args) => UpdateEnabledState();
             btnBrowseEditor.Click += (sender, args) => BrowseEditor();
             AddPage("Editor", "Editor", CreateTitle("Open scripts in"), rgEditor, new LabelControl { Text = "External editor:" },
                 teEditorPath, btnBrowseEditor, new LabelControl { Text = "Arguments:" }, teEditorArguments);
 
             rgTheme = CreateRadioGroup("rgTheme");
-            rgTheme.Size = new Size(400, 26 * (s_themes.Length + 1));
             AddPage("Theme", "Theme", CreateTitle("Theme"), rgTheme);
 
             btnOk = new SimpleButton { Name = "btnOk", Text = GuiStrings.OkCaption };

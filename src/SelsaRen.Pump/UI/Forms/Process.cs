@@ -7,7 +7,6 @@ using DevExpress.XtraEditors;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Pump.Core;
 using SelsaRen.Pump.Core.Tasks;
-using SelsaRen.Pump.Engine;
 using SelsaRen.Pump.Engine.Configuration;
 using SelsaRen.Pump.Properties;
 using SelsaRen.Pump.UI.Controls.Process;

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Pump.Core;
@@ -16,14 +17,13 @@ namespace SelsaRen.Pump.UI.Controls.Export
     public class RowSelectionControl : DevExpress.XtraEditors.XtraUserControl
     {
         #region Variables
-        private const string WHERE = "WHERE";
         private readonly RadioButton rbAllRows = new RadioButton { Name = "rbAllRows", Text = "Export all rows", AutoSize = true };
         private readonly RadioButton rbFilter = new RadioButton { Name = "rbFilter", Text = "Export the rows that a filter selects", AutoSize = true };
         private readonly RadioButton rbRange = new RadioButton { Name = "rbRange", Text = "Export a range of rows", AutoSize = true };
         private readonly TextBox teFilter = new TextBox { Name = "teFilter", Multiline = true, ScrollBars = ScrollBars.Vertical, Height = 90, Dock = DockStyle.Fill };
         private readonly NumericUpDown seFromRow = new NumericUpDown { Name = "seFromRow", Minimum = 1, Maximum = int.MaxValue, Width = 120 };
         private readonly NumericUpDown seToRow = new NumericUpDown { Name = "seToRow", Minimum = 1, Maximum = int.MaxValue, Width = 120 };
-        private PumpProject m_project;
+        private readonly PumpProject m_project = MainForm.Instance.Project;
         #endregion
 
         #region Initialization
@@ -36,7 +36,6 @@ namespace SelsaRen.Pump.UI.Controls.Export
             rbAllRows.CheckedChanged += (sender, args) => UpdateEditors();
             rbFilter.CheckedChanged += (sender, args) => UpdateEditors();
             rbRange.CheckedChanged += (sender, args) => UpdateEditors();
-            m_project = MainForm.Instance?.Project;
             LoadProjectOptions();
         }
 
@@ -89,11 +88,11 @@ namespace SelsaRen.Pump.UI.Controls.Export
         /// </summary>
         private void LoadProjectOptions()
         {
-            var configuration = m_project?.ExportConfiguration;
-            bool allRows = configuration?.ExportAllRows ?? m_project?.ExportAllRows ?? true;
-            string filter = configuration?.ExportFilter ?? m_project?.ExportFilteredQuery;
-            int fromRow = configuration?.ExportFromRow ?? m_project?.ExportFromRow ?? 0;
-            int toRow = configuration?.ExportToRow ?? m_project?.ExportToRow ?? 0;
+            var configuration = m_project.ExportConfiguration;
+            bool allRows = configuration?.ExportAllRows ?? m_project.ExportAllRows;
+            string filter = configuration?.ExportFilter ?? m_project.ExportFilteredQuery;
+            int fromRow = configuration?.ExportFromRow ?? m_project.ExportFromRow;
+            int toRow = configuration?.ExportToRow ?? m_project.ExportToRow;
 
             teFilter.Text = filter ?? string.Empty;
             seFromRow.Value = Math.Max(1, fromRow);
@@ -140,10 +139,9 @@ namespace SelsaRen.Pump.UI.Controls.Export
                     MetroMessage.Info(this, GuiStrings.QueryNotSet);
                     return false;
                 }
-                if (!filter.StartsWith(WHERE + " ", StringComparison.OrdinalIgnoreCase)
-                    && !filter.StartsWith(WHERE + Environment.NewLine, StringComparison.OrdinalIgnoreCase))
+                if (!Regex.IsMatch(filter, @"^WHERE\s", RegexOptions.IgnoreCase))
                 {
-                    filter = WHERE + " " + filter;
+                    filter = "WHERE " + filter;
                 }
             }
             if (rbRange.Checked && fromRow > toRow)
@@ -152,7 +150,6 @@ namespace SelsaRen.Pump.UI.Controls.Export
                 return false;
             }
 
-            m_project = MainForm.Instance.Project;
             m_project.ExportAllRows = rbAllRows.Checked;
             m_project.ExportFiltered = rbFilter.Checked;
             m_project.ExportFilteredQuery = rbFilter.Checked ? filter : null;

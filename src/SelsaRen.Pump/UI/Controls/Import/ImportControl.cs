@@ -62,10 +62,9 @@ namespace SelsaRen.Pump.UI.Controls.Import
         /// <summary>
         /// Initializes a new instance of the class.
         /// </summary>
-        /// <param name="importFile">The file the panel is for; empty for a live source.</param>
+        /// <param name="importFile">The file the panel is for, empty for a live source; the panels read it from the configuration.</param>
         protected ImportControl(string importFile)
         {
-            ImportFile = importFile;
             AutoScroll = true;
             m_layout = new TableLayoutPanel
             {
@@ -110,11 +109,6 @@ namespace SelsaRen.Pump.UI.Controls.Import
                 }
             }
         }
-
-        /// <summary>
-        /// Gets the file the panel was created for (empty for a live source).
-        /// </summary>
-        protected string ImportFile { get; }
 
         #endregion
 
@@ -249,8 +243,8 @@ namespace SelsaRen.Pump.UI.Controls.Import
             {
                 combo.SelectionChangeCommitted += (sender, args) => BeginInvoke((Action)Commit);
 
-                // an item chosen before the list is visible is not shown everywhere (Mono): choose it again
-                combo.VisibleChanged += (sender, args) => Show();
+                // an item chosen before the list is created is not shown everywhere (Mono): choose it again after
+                combo.HandleCreated += (sender, args) => combo.BeginInvoke((Action)Show);
             }
             AddRow(caption, edit);
         }
