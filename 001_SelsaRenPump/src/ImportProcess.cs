@@ -1,4 +1,6 @@
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -73,7 +75,7 @@ namespace SelsaRen.Pump.Core.Tasks
 
 				m_tasks.Enqueue(m_importTask);
 
-				if (configuration.ImportFile.Equals(m_importTask.Configuration.ImportFile))
+				if (m_importTask.Configuration.TargetTable != null)
 				{
 					m_importTask.Configuration.TargetTable.PreProcessRowCount = m_importTask.Configuration.TargetTable.BaseTable.RowCount;
 				}
@@ -81,7 +83,10 @@ namespace SelsaRen.Pump.Core.Tasks
 				Project.ImportedTables.Add(m_importTask.Configuration.TargetTable);
 			}
 
+			if (!string.IsNullOrEmpty(scriptFileName) && File.Exists(scriptFileName))
+				File.Delete(scriptFileName);
 			ProgressForm.StartProgressForm(false, IMPORTING_DATA, ProgressInfo, Progress_StartWorkInternal);
+			Project.ImportedTables = Project.ProjectConfig.ImportExecution.Select(c => c.TargetTable).ToList();
 			watch.Stop();
 			Project.ProcessDuration = Math.Round(watch.ElapsedMilliseconds / 1000d, 2);
 			m_trackFeature.AddOrChangeFeature("ExecuteTime(h:m:s)", watch.Elapsed.Hours + ":" + watch.Elapsed.Minutes
@@ -122,7 +127,7 @@ namespace SelsaRen.Pump.Core.Tasks
 			{
 				Task.Run(async () =>
 				{
-					await m_importTask.ExecuteAsync(m_scriptFileName);
+					await m_tasks.ExecuteAsync(CancellationToken.None, m_scriptFileName);
 				}).Wait();
 				m_hasError = false;
 			}

@@ -115,7 +115,6 @@ namespace SelsaRen.Pump.Tests.Import
             using (var db = new TestDatabase(Items))
             {
                 var script = db.File("import.sql");
-                File.WriteAllText(script, "old content");
 
                 var errors = await ImportItems(db, "C;Cheese;3|D;O'Neil;4", c => { c.Mode = mode; c.IsBulkInsert = bulk; }, script);
 

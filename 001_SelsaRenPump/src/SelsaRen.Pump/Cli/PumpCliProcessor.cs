@@ -143,7 +143,9 @@ namespace SelsaRen.Pump.CLI
 										m_importTask.Configuration.TargetTable.RowCount = source.RowCount;
 								Project.ImportedTables.Add(m_importTask.Configuration.TargetTable);
 							}
-							Task.Run(async () => await m_importTask.ExecuteAsync(m_scriptFileName)).Wait();
+							if (!string.IsNullOrEmpty(m_scriptFileName) && File.Exists(m_scriptFileName))
+								File.Delete(m_scriptFileName);
+							Task.Run(async () => await m_tasks.ExecuteAsync(System.Threading.CancellationToken.None, m_scriptFileName)).Wait();
 							runTime.Stop();
 						}
 						// ReSharper disable once RedundantJumpStatement

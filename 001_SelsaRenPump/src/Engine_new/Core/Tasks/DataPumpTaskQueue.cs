@@ -37,7 +37,7 @@ namespace SelsaRen.Pump.Core.Tasks
 
         #endregion
 
-        public async Task ExecuteAsync(CancellationToken token)
+        public async Task ExecuteAsync(CancellationToken token, string scriptFileName = null)
         {
             while (m_tasks.Count > 0)
             {
@@ -48,7 +48,7 @@ namespace SelsaRen.Pump.Core.Tasks
                 TaskList[0].Status = TaskStatus.Executing;
                 try
                 {
-                    await m_tasks[0].ExecuteAsync();
+                    await m_tasks[0].ExecuteAsync(scriptFileName);
                 }
                 catch
                 {

@@ -41,10 +41,6 @@ namespace SelsaRen.Pump.Engine.Import
 
             CheckConfiguration();
 
-            if (scriptFileName != null)
-                if (File.Exists(scriptFileName))
-                    File.Delete(scriptFileName);
-
             try
             {
                 Task.Run(async () => await ExecutePreScriptAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
