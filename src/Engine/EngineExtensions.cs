@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml;
 using SelsaRen.Pump.Engine.Configuration;
@@ -32,7 +33,7 @@ namespace SelsaRen.Pump.Engine
 
         /// <summary>
         /// Makes a copy of an import configuration, without its column mappings and target table
-        /// (they are not serialized).
+        /// (they are not serialized): those are as in a new configuration of its type.
         /// </summary>
         public static ImportConfiguration DeepClone(this ImportConfiguration configuration)
         {
@@ -41,7 +42,19 @@ namespace SelsaRen.Pump.Engine
             {
                 formatter.Serialize(stream, configuration);
                 stream.Position = 0;
-                return (ImportConfiguration)formatter.Deserialize(stream);
+                var clone = (ImportConfiguration)formatter.Deserialize(stream);
+
+                // the fields left out come back null: they get the empty mappings a new configuration has
+                var empty = Activator.CreateInstance(configuration.GetType());
+                for (var type = clone.GetType(); type != null; type = type.BaseType)
+                {
+                    foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .Where(field => field.IsNotSerialized))
+                    {
+                        field.SetValue(clone, field.GetValue(empty));
+                    }
+                }
+                return clone;
             }
         }
     }

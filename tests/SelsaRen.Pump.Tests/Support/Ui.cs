@@ -2,8 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraBars.Ribbon;
+using SelsaRen.Common.UI.Controls;
 using SelsaRen.Pump.Core.Project;
+using SelsaRen.Pump.Engine.Configuration;
 using SelsaRen.Pump.UI;
+using SelsaRen.Pump.UI.Controls;
 using SelsaRen.Pump.UI.Forms;
 
 namespace SelsaRen.Pump.Tests.Support
@@ -94,7 +98,82 @@ namespace SelsaRen.Pump.Tests.Support
             }
         }
 
+        /// <summary>
+        /// Clicks a ribbon or menu item of a window by its caption, as a user would: shows the ribbon page that holds
+        /// it, or opens the drop-down it is in, first.
+        /// </summary>
+        public static void Click(Control window, string caption)
+        {
+            var tabs = All(window).OfType<RibbonControl>().SelectMany(r => r.Controls.OfType<ToolStrip>()).ToList();
+            for (int page = -1; page < tabs.Sum(t => t.Items.Count); page++)
+            {
+                if (page >= 0)
+                {
+                    // a tab click rebuilds the tabs: take the tab anew each time
+                    tabs.SelectMany(t => t.Items.Cast<ToolStripItem>()).ElementAt(page).PerformClick();
+                }
+                foreach (var item in All(window).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).ToList())
+                {
+                    var dropDown = item as ToolStripDropDownItem;
+                    if (item.Text != caption && dropDown != null && dropDown.GetCurrentParent() != null)
+                    {
+                        dropDown.ShowDropDown();
+                        var menuItem = dropDown.DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == caption);
+                        dropDown.HideDropDown();
+                        if (menuItem != null)
+                        {
+                            menuItem.PerformClick();
+                            return;
+                        }
+                    }
+                    else if (item.Text == caption)
+                    {
+                        if (item is ToolStripSplitButton split)
+                        {
+                            split.PerformButtonClick();
+                        }
+                        else
+                        {
+                            item.PerformClick();
+                        }
+                        return;
+                    }
+                }
+            }
+            throw new InvalidOperationException("No item " + caption + " in " + window.Text);
+        }
+
+        /// <summary>
+        /// Starts a new project in the main window with the ribbon's New, answering the new-project dialog with the
+        /// test database (SQL Server login) and the action.
+        /// </summary>
+        public static void NewProject(MainForm form, TestDatabase db, ActionType action)
+        {
+            Answer(() => Click(form, "New"), dialog =>
+            {
+                var editor = All(dialog).OfType<SqlServerDatasourceEditor>().Single();
+                editor.ServerName = TestDatabase.Server;
+                editor.TrustedConnection = false;
+                editor.Login = TestDatabase.Login;
+                editor.Password = TestDatabase.Password;
+                editor.DatabaseName = db.Name;
+                All(dialog).OfType<ActionTypeControl>().Single().SelectedActionType = action;
+                dialog.DialogResult = DialogResult.OK;
+            });
+        }
+
+        /// <summary>Answers an open or save file dialog with a file (a full path), as a user typing it and clicking Open or Save.</summary>
+        public static Action<Form> ChooseFile(string path) => form =>
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var dialog = form.GetType().GetField("owner", flags).GetValue(form);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+        };
+
+        /// <summary>The texts of a window's controls; for a message box (Mono draws its text) the message first.</summary>
         private static IEnumerable<string> AllText(Control root) =>
-            All(root).Select(c => c.Text).Where(t => !string.IsNullOrWhiteSpace(t));
+            new[] { root.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(root) as string }
+                .Concat(All(root).Select(c => c.Text)).Where(t => !string.IsNullOrWhiteSpace(t));
     }
 }

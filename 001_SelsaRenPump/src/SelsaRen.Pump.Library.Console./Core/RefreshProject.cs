@@ -43,7 +43,9 @@ namespace SelsaRen.Pump.Core {
             m_progressForm.ProgressUpdate.SetProgress(0);
             //recreate the database connector from the active connection configuration and repopulate the grid
             SelsaRen.Pump.UI.Forms.MainForm.Instance.Project.DatabaseConnector = m_project.DatabaseConnector.RecreateDatabaseConnector(SettingsManager.ActiveConnection.ConnectionConfiguration);
-            SelsaRen.Pump.UI.Forms.MainForm.Instance.MainGrid.PopulateSource(SelsaRen.Pump.UI.Forms.MainForm.Instance.Project.DatabaseConnector.Tables, SelsaRen.Pump.UI.Forms.MainForm.Instance.Project.Options.SelectedActionType, false);
+            // the schema is read here, the grid is filled on its own thread
+            var tables = SelsaRen.Pump.UI.Forms.MainForm.Instance.Project.DatabaseConnector.Tables;
+            SelsaRen.Pump.UI.Forms.MainForm.Instance.Invoke(new System.Action(() => SelsaRen.Pump.UI.Forms.MainForm.Instance.MainGrid.PopulateSource(tables, SelsaRen.Pump.UI.Forms.MainForm.Instance.Project.Options.SelectedActionType, true)));
         }
     }
 }

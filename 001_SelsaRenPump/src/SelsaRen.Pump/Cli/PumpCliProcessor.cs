@@ -141,7 +141,7 @@ namespace SelsaRen.Pump.CLI
 								foreach (ImportConfiguration source in p.ProjectConfig.ImportConfig)
 									if (source.ImportFile.Equals(m_importTask.Configuration.ImportFile))
 										m_importTask.Configuration.TargetTable.RowCount = source.RowCount;
-								Project.ImportedTables.Add(m_importTask.Configuration.TargetTable);
+								p.ImportedTables.Add(m_importTask.Configuration.TargetTable);
 							}
 							if (!string.IsNullOrEmpty(m_scriptFileName) && File.Exists(m_scriptFileName))
 								File.Delete(m_scriptFileName);

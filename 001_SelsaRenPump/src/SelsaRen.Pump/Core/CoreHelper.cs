@@ -163,6 +163,10 @@ namespace SelsaRen.Pump.Core
                 {ExportFormat = ExportFileFormat.Blob, ExportConfig = new BlobExportConfiguration()},
             [ExportFileFormat.Word.GetDescription()] = new ExportHelperModel
                 {ExportFormat = ExportFileFormat.Word, ExportConfig = new WordExportConfiguration()},
+            [ExportFileFormat.Pdf.GetDescription()] = new ExportHelperModel
+                {ExportFormat = ExportFileFormat.Pdf, ExportConfig = new WordExportConfiguration()},
+            [ExportFileFormat.Rtf.GetDescription()] = new ExportHelperModel
+                {ExportFormat = ExportFileFormat.Rtf, ExportConfig = new WordExportConfiguration()},
             [ExportFileFormat.Ods.GetDescription()] = new ExportHelperModel
                 {ExportFormat = ExportFileFormat.Ods, ExportConfig = new OdsExportConfiguration()},
             [ExportFileFormat.Odt.GetDescription()] = new ExportHelperModel

@@ -12,6 +12,7 @@ using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace SelsaRen.Pump.UI.Forms
@@ -67,6 +68,8 @@ namespace SelsaRen.Pump.UI.Forms
             acMain.SelectedElement = aceFormats;
             nfMain.SelectedPage = npFormats;
             script = prePostProcessingScript1;
+            script.PreScript = Project.ExportConfiguration?.PreQueries.FirstOrDefault();
+            script.PostScript = Project.ExportConfiguration?.PostQueries.FirstOrDefault();
 
             #region Telemetry
 

@@ -424,15 +424,15 @@ namespace SelsaRen.Pump.UI
 
         public void AddToRecentList(string fileName)
             {
-            if (m_recentProjects.Count > m_maxRecentFiles)
-                {
-                string removeFileName = m_recentProjects[0].FilePath;
-                m_recentProjects.Remove(removeFileName);
-                }
-
             // Save latest used file in settings
             LastProject = fileName;
-            m_recentProjects.Add(LastProject);
+            RecentProjects.Add(LastProject);
+
+            if (m_recentProjects.Count > m_maxRecentFiles)
+                {
+                string removeFileName = m_recentProjects[m_recentProjects.Count - 1].FilePath;
+                m_recentProjects.Remove(removeFileName);
+                }
             }
 
         public IErrorHandler CreateErrorHandler()

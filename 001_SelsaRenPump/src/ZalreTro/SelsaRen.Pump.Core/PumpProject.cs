@@ -453,7 +453,7 @@ namespace SelsaRen.Pump.Core
                 Path.GetExtension(importFileNode.InnerText)?.Replace(".", "");
 
             var ing = CoreHelper.ImportFileHelper[importFileExt];
-            var config = Activator.CreateInstance(ing.Configuration.GetType()) as ImportConfiguration;
+            var config = Activator.CreateInstance(ing.Configuration) as ImportConfiguration;
 
             config.ReadXml(importConfiguration);
 
@@ -631,6 +631,7 @@ namespace SelsaRen.Pump.Core
 
         private void SetExportTables()
         {
+            ExportConfiguration.ClearExportedTables();
             foreach (var table in MainForm.Instance.MainGrid.CheckedObjInfo)
             {
                 var newTable = !table.TableInfo.IsView ? new TableInfo(table.TableInfo.BaseTable, table.TableInfo.IsView) :
@@ -782,7 +783,11 @@ namespace SelsaRen.Pump.Core
             var info = new DeploymentDatabase
             {
                 ServerName = DatabaseConnector.CurrentServer,
-                DatabaseName = DatabaseConnector.CurrentDatabase
+                DatabaseName = DatabaseConnector.CurrentDatabase,
+                TrustedConnection = SettingsManager.ActiveConnection.IntegratedSecurity,
+                Login = SettingsManager.ActiveConnection.UserId,
+                Password = SettingsManager.ActiveConnection.Password,
+                StoreEncryptedPassword = true
             };
 
             WriteConnectionInfo(loginNode, info);

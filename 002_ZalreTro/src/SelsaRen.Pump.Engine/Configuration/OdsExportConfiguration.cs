@@ -249,7 +249,7 @@ namespace SelsaRen.Pump.Engine.Configuration
             string isLandscape = rootNode.SelectSingleNode("IsLandscapeOrientation")?.InnerText;
             IsLandscapeOrientation = bool.TryParse(isLandscape, out bool landscape) && landscape;
             string creation = rootNode.SelectSingleNode("CreationDate")?.InnerText;
-            CreationDate = DateTime.TryParse(creation, out DateTime date) ? date : new DateTime();
+            CreationDate = DateTime.TryParse(creation, out DateTime date) ? date : (DateTime?)null;
             string useCreation = rootNode.SelectSingleNode("UseCreationDate")?.InnerText;
             UseCreationDate = bool.TryParse(useCreation, out bool useDate) && useDate;
             Author = rootNode.SelectSingleNode("Author")?.InnerText;

@@ -161,6 +161,11 @@ namespace DevExpress.XtraBars
             view.TextImageRelation = large ? TextImageRelation.ImageAboveText : TextImageRelation.ImageBeforeText;
             view.ToolTipText = m_superTip?.ToString();
             view.Visible = m_visibility != BarItemVisibility.Never && m_visibility != BarItemVisibility.OnlyInCustomizing;
+            // a ribbon group sized while the item was hidden grows to show it
+            if (view.Available && view.Owner?.Parent is GroupBox box && box.Width < view.Owner.PreferredSize.Width + 12)
+            {
+                box.Width = view.Owner.PreferredSize.Width + 12;
+            }
         }
 
         /// <summary>

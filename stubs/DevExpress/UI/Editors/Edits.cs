@@ -34,6 +34,8 @@ namespace DevExpress.XtraEditors
             get { return m_editValue; }
             set
             {
+                // a binding shows a null text as DBNull; Mono's binding reads it back at once, so it must read null
+                value = value is DBNull ? null : value;
                 if (Equals(m_editValue, value))
                 {
                     return;

@@ -498,7 +498,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 m_settingRows = false;
             }
-            m_lastSelection = string.Join(",", GetSelectedRows());
+            // rows shown anew may be selected otherwise (the first one once bound): the grid tells it
+            OnSelectionChanged();
             rows.Invalidate();
         }
 
@@ -997,7 +998,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             int handle = hit.RowHandle;
             var column = hit.Column;
             editor.EditValueChanged += (sender, args) => SetRowCellValue(handle, column, editor.EditValue);
-            editor.Leave += (sender, args) => CloseEditor();
+            // an editor closed before leaves only when the next one takes the focus: that one stays open
+            editor.Leave += (sender, args) =>
+            {
+                if (m_editor == editor)
+                {
+                    CloseEditor();
+                }
+            };
             m_editor = editor;
             rows.Controls.Add(editor);
             editor.Focus();

@@ -41,7 +41,7 @@ namespace SelsaRen.Pump.Core.Tasks
 
 		#region Members
 		ExportConfiguration m_exportConfiguration;
-        bool m_hasError = false;
+        bool m_hasError = true;
         PumpProgressInfo m_progressInfo;
         #endregion Members
 
@@ -56,7 +56,7 @@ namespace SelsaRen.Pump.Core.Tasks
 		#endregion
         #region Public methods
 
-        public async void ExportAsync()
+        public void ExportAsync()
         {
             #region UserActivity Sensor
             

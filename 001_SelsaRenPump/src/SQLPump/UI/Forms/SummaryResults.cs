@@ -190,13 +190,13 @@ namespace SelsaRen.Pump.UI.Forms
             string exportFolder = ShowFolderBrowser();
             if (!string.IsNullOrEmpty(exportFolder))
             {
-                if (System.IO.File.Exists(exportFolder + "\\Pump_report.html"))
+                if (System.IO.File.Exists(System.IO.Path.Combine(exportFolder, "Pump_report.html")))
                 {
                     DialogResult ifFileExists = SelsaRen.Common.UI.Forms.MetroMessage.Question(MainForm.Instance, string.Format(SelsaRen.Pump.Properties.GuiStrings.WARNING_FILE_EXISTS, "Pump_report.html"), MessageBoxButtons.YesNo);
 
                     if (ifFileExists == DialogResult.Yes)
                     {
-                        System.IO.File.WriteAllText(string.Format("{0}\\Pump_report.html", exportFolder), sb.ToString());
+                        System.IO.File.WriteAllText(System.IO.Path.Combine(exportFolder, "Pump_report.html"), sb.ToString());
                         SelsaRen.Common.UI.Forms.MetroMessage.Info(MainForm.Instance, SelsaRen.Pump.Properties.GuiStrings.SUMMARY_REPORT_EXPORTED);
                     }
                     else
@@ -206,7 +206,7 @@ namespace SelsaRen.Pump.UI.Forms
                 }
                 else
                 {
-                    System.IO.File.WriteAllText(string.Format("{0}\\Pump_report.html", exportFolder), sb.ToString());
+                    System.IO.File.WriteAllText(System.IO.Path.Combine(exportFolder, "Pump_report.html"), sb.ToString());
                     SelsaRen.Common.UI.Forms.MetroMessage.Info(MainForm.Instance, SelsaRen.Pump.Properties.GuiStrings.SUMMARY_REPORT_EXPORTED);
                 }
             }
@@ -454,13 +454,13 @@ namespace SelsaRen.Pump.UI.Forms
             string exportFolder = ShowFolderBrowser();
             if (!string.IsNullOrEmpty(exportFolder))
             {
-                if (System.IO.File.Exists(exportFolder + "\\Pump_summary.log"))
+                if (System.IO.File.Exists(System.IO.Path.Combine(exportFolder, "Pump_summary.log")))
                 {
                     DialogResult ifFileExists = SelsaRen.Common.UI.Forms.MetroMessage.Question(MainForm.Instance, string.Format(SelsaRen.Pump.Properties.GuiStrings.WARNING_FILE_EXISTS, "Pump_summary.log"), MessageBoxButtons.YesNo);
 
                     if (ifFileExists == DialogResult.Yes)
                     {
-                        System.IO.File.WriteAllText(string.Format("{0}\\Pump_summary.log", exportFolder), sb.ToString().Replace("\n", Environment.NewLine));
+                        System.IO.File.WriteAllText(System.IO.Path.Combine(exportFolder, "Pump_summary.log"), sb.ToString().Replace("\n", Environment.NewLine));
                         SelsaRen.Common.UI.Forms.MetroMessage.Info(MainForm.Instance, SelsaRen.Pump.Properties.GuiStrings.SUMMARYRESULT_RESULT);
                     }
                     else
@@ -470,7 +470,7 @@ namespace SelsaRen.Pump.UI.Forms
                 }
                 else
                 {
-                    System.IO.File.WriteAllText(string.Format("{0}\\Pump_summary.log", exportFolder), sb.ToString().Replace("\n", Environment.NewLine));
+                    System.IO.File.WriteAllText(System.IO.Path.Combine(exportFolder, "Pump_summary.log"), sb.ToString().Replace("\n", Environment.NewLine));
                     SelsaRen.Common.UI.Forms.MetroMessage.Info(MainForm.Instance, SelsaRen.Pump.Properties.GuiStrings.SUMMARYRESULT_RESULT);
                 }
             }

@@ -417,7 +417,7 @@ namespace SelsaRen.Pump.UI.Controls
                         Checked = true,
                         ObjectType = table.IsView ? VIEWS_CONST : TABLES_CONST,
                         ColumnName = column.Name,
-                        Constraints = column.BaseTable.HasConstraints(column.Name),
+                        Constraints = column.BaseTable?.HasConstraints(column.Name) == true,
                         DataType = column.Type + "(" + columnLength + ")",
                         Identity = column.BaseColumn.IsIdentity,
                         Keys = column.BaseColumn.GetKeys(table.BaseTable),

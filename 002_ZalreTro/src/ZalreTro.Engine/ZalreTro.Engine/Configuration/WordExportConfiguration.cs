@@ -208,7 +208,7 @@ namespace SelsaRen.Pump.Engine.Configuration
         public override void SaveXml(XmlNode rootNode)
         {
             base.SaveXml(rootNode);
-            CreateXmlElement(rootNode, "Format", ExportFileFormat.Word.GetDescription());
+            CreateXmlElement(rootNode, "Format", (Version == WordVersion.Pdf ? ExportFileFormat.Pdf : Version == WordVersion.Rtf ? ExportFileFormat.Rtf : ExportFileFormat.Word).GetDescription());
             CreateXmlElement(rootNode, "Version", Version.ToString());
             CreateXmlElement(rootNode, "IncludeHeader", IncludeHeader.ToString());
 
