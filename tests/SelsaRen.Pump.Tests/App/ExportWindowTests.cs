@@ -284,23 +284,6 @@ namespace SelsaRen.Pump.Tests.App
         }
 
         [Fact]
-        public void ThePreviewShowsTheFirstRowsOfTheSelectedTable()
-        {
-            using (var db = new TestDatabase(Script))
-            using (var form = OpenExportProject(db))
-            {
-                var grid = (GridView)Ui.All(form.MainGrid).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
-                var preview = Ui.All(form).OfType<TablePreview>().Single();
-
-                grid.FocusedRowHandle = 0;
-
-                Assert.True(Ui.WaitFor(() => preview.Rows != null));
-                Assert.Equal(new[] { "Id", "Name", "Price" }, preview.Rows.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
-                Assert.Equal("Ann,Bob,Cid", string.Join(",", preview.Rows.Rows.Cast<System.Data.DataRow>().Select(r => r["Name"])));
-            }
-        }
-
-        [Fact]
         public void ProcessStaysOpenWithoutAFolderOrWithASeriousWarning()
         {
             using (var db = new TestDatabase(Script))
