@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
@@ -284,6 +285,32 @@ namespace SelsaRen.Pump.Tests.App
         }
 
         [Fact]
+        public void ThePreviewShowsTheFirstRowsOfTheSelectedTable()
+        {
+            using (var db = new TestDatabase(Script))
+            using (var form = OpenExportProject(db))
+            {
+                var grid = (GridView)Ui.All(form.MainGrid).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
+                var preview = Ui.All(form).OfType<TablePreview>().Single();
+                var context = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
+                try
+                {
+                    // Another row than the one the grid may have made current when it was filled
+                    grid.FocusedRowHandle = grid.FocusedRowHandle == 1 ? 2 : 1;
+
+                    Assert.True(Ui.WaitFor(() => preview.Rows != null));
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(context);
+                }
+                Assert.Equal(new[] { "Id", "Name", "Price" }, preview.Rows.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
+                Assert.Equal("Ann,Bob,Cid", string.Join(",", preview.Rows.Rows.Cast<System.Data.DataRow>().Select(r => r["Name"])));
+            }
+        }
+
+        [Fact]
         public void ProcessStaysOpenWithoutAFolderOrWithASeriousWarning()
         {
             using (var db = new TestDatabase(Script))
@@ -423,6 +450,22 @@ namespace SelsaRen.Pump.Tests.App
         /// <summary>Clicks a tile of the format page as the mouse does.</summary>
         private static void Tile(Control root, string name) =>
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find<MetroButton>(root, name), new object[] { EventArgs.Empty });
+
+        /// <summary>
+        /// Brings the window's awaits back to the window's thread, as Application.Run does. (Mono's WinForms context
+        /// posts to the thread that first used it, and the test runner may run this test on another thread.)
+        /// </summary>
+        private sealed class WindowContext : SynchronizationContext
+        {
+            private readonly Control m_window;
+
+            public WindowContext(Control window)
+            {
+                m_window = window;
+            }
+
+            public override void Post(SendOrPostCallback callback, object state) => m_window.BeginInvoke(callback, state);
+        }
 
         /// <summary>Answers a folder dialog with a folder, as a user choosing it and clicking OK.</summary>
         private static Action<Form> ChooseFolder(string path) => form =>

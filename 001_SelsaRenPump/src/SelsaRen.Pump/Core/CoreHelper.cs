@@ -64,7 +64,7 @@ namespace SelsaRen.Pump.Core
         /// <summary>
         /// Method that provides configuration, control and icon type for each file extension for import
         /// </summary>
-        public static readonly Dictionary<string, ImportHelper> ImportFileHelper = new Dictionary<string, ImportHelper>()
+        public static readonly Dictionary<string, ImportHelper> ImportFileHelper = new Dictionary<string, ImportHelper>(System.StringComparer.OrdinalIgnoreCase)
         {
             ["csv"] = new ImportHelper
             {

@@ -155,8 +155,8 @@ namespace SelsaRen.Pump.UI.Forms
                 return null;
             }
 
-            // the import window finds the options of a file by its extension, as written
-            if (!FileExtensions().Contains(Path.GetExtension(path).TrimStart('.')))
+            // the import window finds the options of a file by its extension, in any case
+            if (!FileExtensions().Contains(Path.GetExtension(path).TrimStart('.'), StringComparer.OrdinalIgnoreCase))
             {
                 MetroMessage.Info(this, GuiStrings.UNSUPPORTED_IMPORT_FILE_FORMAT);
                 return null;

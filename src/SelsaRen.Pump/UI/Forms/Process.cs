@@ -29,6 +29,7 @@ namespace SelsaRen.Pump.UI.Forms
         private readonly axSummary axSummary = new axSummary { Name = "axSummary", Dock = DockStyle.Fill };
         private readonly axWarnings axWarnings = new axWarnings { Name = "axWarnings", Dock = DockStyle.Fill };
         private readonly SimpleButton btnProcess = new SimpleButton { Name = "btnProcess", Width = 90 };
+        private readonly SimpleButton btnScript = new SimpleButton { Name = "btnScript", Width = 90, Text = "Create script" };
         private readonly SimpleButton btnCancel = new SimpleButton { Name = "btnCancel", Width = 90, DialogResult = DialogResult.Cancel };
         private bool m_processing;
         #endregion
@@ -64,10 +65,12 @@ namespace SelsaRen.Pump.UI.Forms
             axSummary.hlcAll.Click += (sender, args) => tcPages.SelectedTab = tpWarnings;
 
             btnCancel.Text = GuiStrings.Cancel;
-            btnProcess.Click += async (sender, args) => await BtnProcess_Click();
+            btnProcess.Click += async (sender, args) => await BtnProcess_Click(false);
+            btnScript.Click += async (sender, args) => await BtnProcess_Click(true);
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(6) };
             buttons.Controls.Add(btnCancel);
             buttons.Controls.Add(btnProcess);
+            buttons.Controls.Add(btnScript);
             AcceptButton = btnProcess;
             CancelButton = btnCancel;
 
@@ -92,6 +95,7 @@ namespace SelsaRen.Pump.UI.Forms
             string action = IsExport ? GuiStrings.Export : GuiStrings.Import;
             Text = "Process - " + action;
             btnProcess.Text = action;
+            btnScript.Visible = !IsExport;
 
             if (IsExport)
             {
@@ -113,9 +117,10 @@ namespace SelsaRen.Pump.UI.Forms
         }
 
         /// <summary>
-        /// Runs the export or the import unless a serious warning is open; closes the dialog when it has run
+        /// Runs the export or the import unless a serious warning is open; closes the dialog when it has run.
+        /// With <paramref name="script"/> the import writes its T-SQL to a file the user chooses instead of running it.
         /// </summary>
-        private async Task BtnProcess_Click()
+        private async Task BtnProcess_Click(bool script)
         {
             if (m_processing)
             {
@@ -127,9 +132,20 @@ namespace SelsaRen.Pump.UI.Forms
                 MetroMessage.Warning(this, GuiStrings.ResolveWarningsBeforeProceeding, MessageBoxButtons.OK);
                 return;
             }
+            if (script)
+            {
+                using (var dialog = new SaveFileDialog { Title = GuiStrings.ChooseScriptFileName, Filter = GuiStrings.SqlFilesFilter, DefaultExt = "sql" })
+                {
+                    if (dialog.ShowDialog(this) != DialogResult.OK)
+                    {
+                        return;
+                    }
+                    m_project.RealScriptFileName = dialog.FileName;
+                }
+            }
 
             m_processing = true;
-            btnProcess.Enabled = false;
+            btnProcess.Enabled = btnScript.Enabled = false;
             try
             {
                 if (IsExport)
@@ -142,7 +158,7 @@ namespace SelsaRen.Pump.UI.Forms
                 }
                 else
                 {
-                    await new ImportProcess().ImportData();
+                    await new ImportProcess().ImportData(script ? m_project.RealScriptFileName : null);
                 }
                 DialogResult = DialogResult.OK;
             }
@@ -155,7 +171,7 @@ namespace SelsaRen.Pump.UI.Forms
                 m_processing = false;
                 if (!IsDisposed)
                 {
-                    btnProcess.Enabled = true;
+                    btnProcess.Enabled = btnScript.Enabled = true;
                 }
             }
         }
