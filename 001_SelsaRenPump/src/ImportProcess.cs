@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Collections.Generic;
@@ -83,8 +82,6 @@ namespace SelsaRen.Pump.Core.Tasks
 				Project.ImportedTables.Add(m_importTask.Configuration.TargetTable);
 			}
 
-			if (!string.IsNullOrEmpty(scriptFileName) && File.Exists(scriptFileName))
-				File.Delete(scriptFileName);
 			ProgressForm.StartProgressForm(false, IMPORTING_DATA, ProgressInfo, Progress_StartWorkInternal);
 			Project.ImportedTables = Project.ProjectConfig.ImportExecution.Select(c => c.TargetTable).ToList();
 			watch.Stop();

@@ -143,8 +143,6 @@ namespace SelsaRen.Pump.CLI
 										m_importTask.Configuration.TargetTable.RowCount = source.RowCount;
 								p.ImportedTables.Add(m_importTask.Configuration.TargetTable);
 							}
-							if (!string.IsNullOrEmpty(m_scriptFileName) && File.Exists(m_scriptFileName))
-								File.Delete(m_scriptFileName);
 							Task.Run(async () => await m_tasks.ExecuteAsync(System.Threading.CancellationToken.None, m_scriptFileName)).Wait();
 							runTime.Stop();
 						}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using SelsaRen.Pump.Core.FormData;
@@ -39,6 +40,9 @@ namespace SelsaRen.Pump.Core.Tasks
 
         public async Task ExecuteAsync(CancellationToken token, string scriptFileName = null)
         {
+            // the tasks append their statements to the script: one run writes it anew
+            if (!string.IsNullOrEmpty(scriptFileName) && File.Exists(scriptFileName))
+                File.Delete(scriptFileName);
             while (m_tasks.Count > 0)
             {
                 if (token.IsCancellationRequested)

@@ -322,6 +322,41 @@ namespace SelsaRen.Pump.UI.Controls.Import
         }
 
         /// <summary>
+        /// Adds the list of the sheets of a workbook, read by <paramref name="readSheets"/> each time the configuration is shown
+        /// (only the configured sheet if the file cannot be read); a sheet the file lacks cannot be read: the first sheet takes its place.
+        /// </summary>
+        protected void AddSheet(Func<IEnumerable<string>> readSheets, Func<string> get, Action<string> set)
+        {
+            AddChoice("Sheet", () => Items(ReadSheetNames(readSheets, get, set)), get, set);
+        }
+
+        /// <summary>
+        /// Reads the names of the sheets for <see cref="AddSheet"/>.
+        /// </summary>
+        private static IEnumerable<string> ReadSheetNames(Func<IEnumerable<string>> readSheets, Func<string> get, Action<string> set)
+        {
+            var names = new List<string>();
+            try
+            {
+                names.AddRange(readSheets());
+            }
+            catch (Exception)
+            {
+                // an unreadable file shows no sheets; its preview stays empty
+            }
+
+            if (names.Count > 0 && !names.Contains(get()))
+            {
+                set(names[0]);
+            }
+            else if (names.Count == 0 && !string.IsNullOrEmpty(get()))
+            {
+                names.Add(get());
+            }
+            return names;
+        }
+
+        /// <summary>
         /// Makes a list of choices of values, each shown by its name.
         /// </summary>
         private protected static IEnumerable<ComboBoxItem<T>> Items<T>(IEnumerable<T> values)

@@ -1,7 +1,6 @@
 namespace SelsaRen.Pump.UI.Controls.Import.Options
 {
     using System;
-    using System.Collections.Generic;
     using System.Linq;
     using System.Text.RegularExpressions;
     using Core.DataReader;
@@ -35,7 +34,7 @@ namespace SelsaRen.Pump.UI.Controls.Import.Options
         {
             AddChoice("Version", () => Items((ExcelVersion[])Enum.GetValues(typeof(ExcelVersion))),
                 () => Config.Version, value => Config.Version = value);
-            AddChoice("Sheet", () => Items(ReadSheetNames()), () => Config.Sheet, value => Config.Sheet = value);
+            AddSheet(() => Excel2007DataReader.GetSheets(Config.ImportFile).Select(sheet => sheet.Name), () => Config.Sheet, value => Config.Sheet = value);
             AddLoader(() =>
             {
                 m_startCell = Config.Range?.StartCell;
@@ -86,33 +85,6 @@ namespace SelsaRen.Pump.UI.Controls.Import.Options
             Config.Range = string.IsNullOrEmpty(startCell) || string.IsNullOrEmpty(endCell)
                 ? null
                 : new ExcelCellRange { StartCell = startCell.ToUpperInvariant(), EndCell = endCell.ToUpperInvariant() };
-        }
-
-        /// <summary>
-        /// Reads the names of the sheets that hold data (only the configured one if the file cannot be read).
-        /// </summary>
-        private IEnumerable<string> ReadSheetNames()
-        {
-            var names = new List<string>();
-            try
-            {
-                names.AddRange(Excel2007DataReader.GetSheets(Config.ImportFile).Select(sheet => sheet.Name));
-            }
-            catch (Exception)
-            {
-                // an unreadable file shows no sheets; its preview stays empty
-            }
-
-            // a sheet the file lacks cannot be read: the first sheet takes its place
-            if (names.Count > 0 && !names.Contains(Config.Sheet))
-            {
-                Config.Sheet = names[0];
-            }
-            else if (names.Count == 0 && !string.IsNullOrEmpty(Config.Sheet))
-            {
-                names.Add(Config.Sheet);
-            }
-            return names;
         }
     }
 }

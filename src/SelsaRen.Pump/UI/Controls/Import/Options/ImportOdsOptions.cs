@@ -1,7 +1,5 @@
 namespace SelsaRen.Pump.UI.Controls.Import.Options
 {
-    using System;
-    using System.Collections.Generic;
     using Core.DataReader;
     using Engine.Configuration;
 
@@ -18,7 +16,7 @@ namespace SelsaRen.Pump.UI.Controls.Import.Options
         public ImportOdsOptions(string importFile)
             : base(importFile)
         {
-            AddChoice("Sheet", () => Items(ReadSheetNames()), () => Config.Sheet, value => Config.Sheet = value);
+            AddSheet(() => OdsDataReader.GetSheets(Config.ImportFile), () => Config.Sheet, value => Config.Sheet = value);
             AddDocumentOptions(() => Config);
         }
 
@@ -31,33 +29,6 @@ namespace SelsaRen.Pump.UI.Controls.Import.Options
         internal override ImportDataReader CreateDataReader()
         {
             return new OdsDataReader(Config.ImportFile, Config.Sheet);
-        }
-
-        /// <summary>
-        /// Reads the names of the sheets (only the configured one if the file cannot be read).
-        /// </summary>
-        private IEnumerable<string> ReadSheetNames()
-        {
-            var names = new List<string>();
-            try
-            {
-                names.AddRange(OdsDataReader.GetSheets(Config.ImportFile));
-            }
-            catch (Exception)
-            {
-                // an unreadable file shows no sheets; its preview stays empty
-            }
-
-            // a sheet the file lacks cannot be read: the first sheet takes its place
-            if (names.Count > 0 && !names.Contains(Config.Sheet))
-            {
-                Config.Sheet = names[0];
-            }
-            else if (names.Count == 0 && !string.IsNullOrEmpty(Config.Sheet))
-            {
-                names.Add(Config.Sheet);
-            }
-            return names;
         }
     }
 }
