@@ -263,6 +263,12 @@ namespace SqlServerStandIn
 
         public static string Literal(string text) => "'" + text.Replace("'", "''") + "'";
 
+        /// <summary>The types that take a length, precision or scale in parentheses.</summary>
+        private static readonly HashSet<string> s_sizedTypes = new HashSet<string>
+        {
+            "char", "character", "varchar", "nchar", "nvarchar", "binary", "varbinary", "decimal", "dec", "numeric", "float", "time", "datetime2", "datetimeoffset"
+        };
+
         /// <summary>Parses a type written as tokens (int, nvarchar(50), decimal(18, 2), varbinary(max)) from position i.</summary>
         public static SqlType ReadType(List<Token> tokens, ref int i, bool lenient = true)
         {
@@ -277,6 +283,8 @@ namespace SqlServerStandIn
 
             SqlType type = SqlType.Create(name, args);
             if (type == null && !lenient) throw new SqlError(2715, $"Column, parameter, or variable: Cannot find data type {name}.");
+            if (!lenient && args.Count > 0 && !s_sizedTypes.Contains(name.ToLowerInvariant()))
+                throw new SqlError(2716, $"Column, parameter, or variable: Cannot specify a column width on data type {name}.");
             return type ?? SqlType.Parse("nvarchar(max)");
         }
 

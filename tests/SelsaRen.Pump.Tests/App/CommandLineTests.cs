@@ -86,10 +86,11 @@ namespace SelsaRen.Pump.Tests.App
         }
 
         [Fact]
-        public void AnExportProjectExportsTheCheckedTablesToItsDirectoryInItsFormat()
+        public void AnExportProjectExportsTheCheckedTablesAndViewsToItsDirectoryInItsFormat()
         {
             using (var db = new TestDatabase(Shop))
             {
+                db.Execute("CREATE VIEW [dbo].[Cheap] AS SELECT [Title] FROM [dbo].[Item] WHERE [Price] < 5");
                 var file = SaveProject(db, ActionType.Export, project =>
                 {
                     new SelectExportFileFormatControl().ShowExportOptionsButtons("Csv");
@@ -103,6 +104,7 @@ namespace SelsaRen.Pump.Tests.App
 
                 Assert.Equal(new[] { "Id;Name", "1;Ann", "2;Bob" }, File.ReadAllLines(db.File("dbo.Customer.csv")));
                 Assert.Equal(new[] { "Id;Title;Price", "7;Pen;1.50" }, File.ReadAllLines(db.File("dbo.Item.csv")));
+                Assert.Equal(new[] { "Title", "Pen" }, File.ReadAllLines(db.File("dbo.Cheap.csv")));
             }
         }
 

@@ -352,20 +352,36 @@ namespace SelsaRen.Pump.Tests.App
         }
 
         [Fact]
-        public void TheSummaryResultsWriteTheLogAndTheReport()
+        public void TheSummaryResultsWriteTheLogAndTheReportOfTheTablesAndViews()
+        {
+            using (var db = new TestDatabase(Script))
+            {
+                db.Execute("CREATE VIEW [Cheap] AS SELECT [Name] FROM [Item] WHERE [Price] < 1");
+                using (var form = OpenExportProject(db))
+                {
+                    Process(form, db.Folder, progress => { }, Later(summary =>
+                    {
+                        Click(summary, "btnExportResault");
+                        Click(summary, "btnCreateReport");
+                        summary.Close();
+                    }), ChooseFolder(db.Folder), Ui.Close(DialogResult.OK), ChooseFolder(db.Folder), Ui.Close(DialogResult.OK));
+                }
+
+                Assert.Contains("Exported tables/views: 2/2", File.ReadAllText(db.File("Pump_summary.log")));
+                Assert.Contains("Cheap\nColumns exported: 1/1\nRows exported: 1/1", File.ReadAllText(db.File("Pump_summary.log")));
+                Assert.Contains("<td class='inblue'>Cheap</td>", File.ReadAllText(db.File("Pump_report.html")));
+            }
+        }
+
+        [Fact]
+        public void ANewProjectExportsTextFiles()
         {
             using (var db = new TestDatabase(Script))
             using (var form = OpenExportProject(db))
             {
-                Process(form, db.Folder, progress => { }, Later(summary =>
-                {
-                    Click(summary, "btnExportResault");
-                    Click(summary, "btnCreateReport");
-                    summary.Close();
-                }), ChooseFolder(db.Folder), Ui.Close(DialogResult.OK), ChooseFolder(db.Folder), Ui.Close(DialogResult.OK));
+                Process(form, db.Folder);
 
-                Assert.Contains("Exported tables/views: 1/1", File.ReadAllText(db.File("Pump_summary.log")));
-                Assert.Contains("<td class='inblue'>Item</td>", File.ReadAllText(db.File("Pump_report.html")));
+                Assert.True(File.Exists(db.File("dbo.Item.txt")));
             }
         }
 

@@ -13,6 +13,7 @@ using DevExpress.XtraTreeList;
 using SelsaRen.Common.Editor;
 using SelsaRen.Common.UI.Controls;
 using SelsaRen.Common.UI.Forms;
+using SelsaRen.Pump.Core;
 using SelsaRen.Pump.Core.Configuration;
 using SelsaRen.Pump.Engine.Configuration;
 using SelsaRen.Pump.Tests.Office;
@@ -290,6 +291,49 @@ namespace SelsaRen.Pump.Tests.App
                 Assert.Contains("Rows updated: 2", Process(form));
                 Assert.Equal(2, db.Scalar("SELECT COUNT(*) FROM [dbo].[Imported]"));
                 Assert.Equal(0, db.Scalar("SELECT COUNT(*) FROM [dbo].[Person]"));
+                // the new table has the columns' own types: nvarchar(50) is 100 bytes
+                Assert.Equal((short)100, db.Scalar("SELECT [max_length] FROM sys.columns WHERE [object_id] = OBJECT_ID(N'dbo.Imported') AND [name] = N'Name'"));
+            }
+        }
+
+        [Fact]
+        public void ATableKeepsItsModeAndNewTableWhenAnotherTableIsSelected()
+        {
+            using (var db = new TestDatabase(Tables))
+            using (var form = OpenImportProject(db))
+            {
+                File.WriteAllText(db.File("people.csv"), "1,Ann\n");
+                Manage(form, formats => AddFile(formats, db.File("people.csv")));
+                MapTable(form, "dbo.Person", "people.csv", "Id", "Name");
+                Settings<RadioGroup>(form, "rgImportMode").EditValue = ImportMode.AppendOrUpdate;
+                Settings<RadioGroup>(form, "rgTable").EditValue = true;
+                Settings<TextEdit>(form, "teTableName").Text = "dbo.Imported";
+
+                MapTable(form, "dbo.Client", "people.csv", "Id", "Name");
+
+                var person = form.Project.ProjectConfig.ImportExecution.Single(c => c.TargetTableName == "dbo.Person");
+                Assert.Equal((ImportMode.AppendOrUpdate, true, "dbo.Imported"), (person.Mode, person.CreateNewTable, person.NewTableName));
+            }
+        }
+
+        [Fact]
+        public void ProcessWarnsOfANotNullColumnLeftUnmapped()
+        {
+            using (var db = new TestDatabase(Tables + "CREATE TABLE [dbo].[Shipment] ([Id] int NOT NULL PRIMARY KEY, [Code] nvarchar(10) NOT NULL);"))
+            using (var form = OpenImportProject(db))
+            {
+                File.WriteAllText(db.File("people.csv"), "1,Ann\n");
+                Manage(form, formats => AddFile(formats, db.File("people.csv")));
+                MapTable(form, "dbo.Shipment", "people.csv", "Id");
+
+                var warnings = new List<PumpError>();
+                Ui.Answer(() => Ui.Click(form, "Process"), process =>
+                {
+                    warnings.AddRange((IEnumerable<PumpError>)Ui.All(process).OfType<GridControl>().Single(g => g.Name == "gcWarnings").DataSource);
+                    process.DialogResult = DialogResult.Cancel;
+                });
+
+                Assert.Contains("Please change pump configuration. Column is: Code.", warnings.Single().Description);
             }
         }
 

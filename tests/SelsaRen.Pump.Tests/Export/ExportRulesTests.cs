@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
+using Independentsoft.Office.Odf;
 using SelsaRen.Pump.Engine.Configuration;
 using SelsaRen.Pump.Engine.Database;
 using SelsaRen.Pump.Tests.Support;
@@ -81,6 +83,27 @@ namespace SelsaRen.Pump.Tests.Export
                 Assert.Equal(new[] { "x" }, File.ReadAllLines(db.File("dbo.Tag.csv")));
                 Assert.Equal(new[] { "Ann;150.25", "Cid;0.50" }, File.ReadAllLines(db.File("Paid.csv")));
                 Assert.Equal(new[] { 1, 2, 3, 1, 1, 2 }, progress);
+            }
+        }
+
+        [Theory]
+        [InlineData("csv")]
+        [InlineData("rtf")]
+        [InlineData("odt")]
+        public async Task WritesDateTimesInTheFormatOfTheFormatsOwnOptionsOnA24HourClock(string extension)
+        {
+            using (var db = new TestDatabase("CREATE TABLE [dbo].[Visit] ([At] datetime NOT NULL); INSERT INTO [dbo].[Visit] VALUES ('2020-01-02 13:30:00');"))
+            using (var connector = db.Connect())
+            {
+                ExportConfiguration configuration = extension == "csv" ? new CsvExportConfiguration()
+                    : extension == "rtf" ? new WordExportConfiguration { Version = WordVersion.Rtf } : (ExportConfiguration)new OdtExportConfiguration();
+                configuration.ExportDirectory = db.Folder;
+                Shop.AddTable(configuration, connector, "dbo.Visit");
+
+                await Shop.ExportAsync(connector, configuration);
+
+                string file = db.File("dbo.Visit." + extension);
+                Assert.Contains("02-Jan-2020 13:30:00", extension == "odt" ? new TextDocument(file).GetTables().Single().Rows.Single().Cells.Single().Value : File.ReadAllText(file));
             }
         }
 

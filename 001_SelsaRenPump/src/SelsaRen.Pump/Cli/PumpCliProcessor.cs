@@ -99,7 +99,7 @@ namespace SelsaRen.Pump.CLI
 							MainForm.Instance.MainGrid.OpenProject_CheckExportObjects();
 							foreach (var item in MainForm.Instance.MainGrid.ExportTablesCliHelper)
 							{
-								var t = new TableInfo(item.TableInfo.BaseTable, false);
+								var t = item.TableInfo.IsView ? new TableInfo(item.TableInfo.BaseView, true) : new TableInfo(item.TableInfo.BaseTable, false);
 								var tbl = p.ExportConfiguration.ExportTables.FirstOrDefault(x => x.FullName.Equals(t.FullName));
 								if (tbl == null)
 								{

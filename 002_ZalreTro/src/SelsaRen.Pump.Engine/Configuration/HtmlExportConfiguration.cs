@@ -45,7 +45,7 @@ namespace SelsaRen.Pump.Engine.Configuration
             };
 
             this.Date = "dd-MMM-yyyy";
-            this.DateTime = "dd-MMM-yyyy hh:mm:ss";
+            this.DateTime = "dd-MMM-yyyy HH:mm:ss";
             this.Time = "c";
             this.Boolean = 1;
             this.Integer = "n0";

@@ -78,6 +78,9 @@ namespace SelsaRen.Pump.Engine.Export
 
 		protected override string ExportFileExtension => "odt";
 
+		protected override ExportDataFormats DefaultDataFormats => CreateDataFormats(m_configuration.Integer, m_configuration.Float,
+			m_configuration.Currency, m_configuration.Date, m_configuration.DateTime, m_configuration.Time, m_configuration.Boolean, m_configuration.Null);
+
 		#endregion
 
 		/// <summary>

@@ -34,15 +34,20 @@ namespace DevExpress.XtraEditors
             get { return m_editValue; }
             set
             {
-                // a binding shows a null text as DBNull; Mono's binding reads it back at once, so it must read null
-                value = value is DBNull ? null : value;
+                // a binding shows a null text as DBNull; Mono's binding reads it back at once, so it must read null,
+                // and it would write that null back as DBNull on the change event, which .NET's binding ignores while it sets the value
+                bool shownByBinding = value is DBNull;
+                value = shownByBinding ? null : value;
                 if (Equals(m_editValue, value))
                 {
                     return;
                 }
                 m_editValue = value;
                 SetText(Convert.ToString(value));
-                OnEditValueChanged();
+                if (!shownByBinding)
+                {
+                    OnEditValueChanged();
+                }
             }
         }
 

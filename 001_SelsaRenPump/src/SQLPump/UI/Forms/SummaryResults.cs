@@ -178,7 +178,7 @@ namespace SelsaRen.Pump.UI.Forms
                                         "Columns exported: ", table.Columns.Count(), table.Columns.Count()));
                 
                 sb.Append(string.Format("<tr><td class='inblue'>{0}<td class='option'>{1}/{2}</td></tr>",
-                "Rows exported: ", table.BaseTable.RowCount, table.BaseTable.RowCount));
+                "Rows exported: ", table.BaseTable?.RowCount ?? table.BaseView.RowCount, table.BaseTable?.RowCount ?? table.BaseView.RowCount));
                 if (!table.Name.Equals(Project.ExportedTables.Last().Name))
                 {
                     sb.Append(string.Format("<tr><td class='inblue'>{0}</td></tr>", emptyLine));
@@ -442,7 +442,7 @@ namespace SelsaRen.Pump.UI.Forms
                 string columns = string.Format("{0}/{1}", table.Columns.Count(), table.Columns.Count());
                 sb.Append(string.Format("\nColumns exported: {0}", columns));
 
-                string rows = string.Format("{0}/{1}", table.BaseTable.RowCount, table.BaseTable.RowCount);
+                string rows = string.Format("{0}/{1}", table.BaseTable?.RowCount ?? table.BaseView.RowCount, table.BaseTable?.RowCount ?? table.BaseView.RowCount);
                 sb.Append(string.Format("\nRows exported: {0}", rows));
 
                 if (!table.Name.Equals(Project.ExportedTables.Last().Name))

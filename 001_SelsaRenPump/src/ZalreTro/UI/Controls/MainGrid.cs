@@ -859,7 +859,7 @@ namespace SelsaRen.Pump.UI.Controls
 
             if (!selectedValue.Header.Equals(NO_VALUE))
             {
-                configuration.AddColumnMapping(columnName, serverObject.DataType, selectedValue.HeaderIndex,
+                configuration.AddColumnMapping(columnName, serverObject.ColumnInfo.BaseColumn.ScriptType(), selectedValue.HeaderIndex,
                     serverObject.Keys.Contains("PK"));
             }
 

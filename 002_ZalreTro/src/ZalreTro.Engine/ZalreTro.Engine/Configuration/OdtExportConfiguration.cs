@@ -62,7 +62,7 @@ namespace SelsaRen.Pump.Engine.Configuration
             Header = string.Empty;
             Footer = string.Empty;
             Date = "dd-MMM-yyyy";
-            DateTime = "dd-MMM-yyyy hh:mm:ss";
+            DateTime = "dd-MMM-yyyy HH:mm:ss";
             Time = "c";
             Boolean = 1;
             Integer = "n0";

@@ -394,6 +394,10 @@ namespace SelsaRen.Pump.UI.Controls.Import
 
         private void UnBindData()
         {
+            // Under Mono a binding removed by Clear still writes to its old data source: stop each one writing first
+            foreach (var bindings in new[] { rgTable.DataBindings, rgImportMode.DataBindings, teTableName.DataBindings })
+                foreach (Binding binding in bindings)
+                    binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
             rgTable.DataBindings.Clear();
             rgImportMode.DataBindings.Clear();
             teTableName.DataBindings.Clear();

@@ -204,7 +204,7 @@ namespace SelsaRen.Pump.UI.Forms
                     {
                         ToggleExportItems();
                         this.Project.ExportFileFormat = ExportFileFormat.Text;
-                        this.Project.ExportConfiguration = new CsvExportConfiguration();
+                        this.Project.ExportConfiguration = new TextExportConfiguration();
                     }
                     else if (newProjectForm.SelectedActionType == ActionType.Import)
                     {

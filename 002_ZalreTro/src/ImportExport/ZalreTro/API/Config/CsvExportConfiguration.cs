@@ -13,7 +13,7 @@ namespace SelsaRen.Pump.Engine.Configuration
             QuoteChar = (char) 34;
             SeparatorChar = ';';
             Date = "dd-MMM-yyyy";
-            DateTime = "dd-MMM-yyyy hh:mm:ss";
+            DateTime = "dd-MMM-yyyy HH:mm:ss";
             Time = "c";
         }
         public int Boolean { get; set; }
