@@ -279,20 +279,21 @@ namespace SelsaRen.Pump.Tests.App
         [Fact]
         public void ImportsIntoANewTable()
         {
-            using (var db = new TestDatabase(Tables))
+            using (var db = new TestDatabase("CREATE TABLE [dbo].[Person] ([Id] int NOT NULL PRIMARY KEY, [Name] nvarchar(50) NULL, [Amount] decimal(10,2) NULL);"))
             using (var form = OpenImportProject(db))
             {
-                File.WriteAllText(db.File("people.csv"), "1,Ann\n2,Bob\n");
+                File.WriteAllText(db.File("people.csv"), "1,Ann,1234.56\n2,Bob,0.5\n");
                 Manage(form, formats => AddFile(formats, db.File("people.csv")));
-                MapTable(form, "dbo.Person", "people.csv", "Id", "Name");
+                MapTable(form, "dbo.Person", "people.csv", "Id", "Name", "Amount");
                 Settings<RadioGroup>(form, "rgTable").EditValue = true;
                 Settings<TextEdit>(form, "teTableName").Text = "dbo.Imported";
 
                 Assert.Contains("Rows updated: 2", Process(form));
                 Assert.Equal(2, db.Scalar("SELECT COUNT(*) FROM [dbo].[Imported]"));
                 Assert.Equal(0, db.Scalar("SELECT COUNT(*) FROM [dbo].[Person]"));
-                // the new table has the columns' own types: nvarchar(50) is 100 bytes
+                // the new table has the columns' own types: nvarchar(50) is 100 bytes, decimal(10,2) keeps the cents
                 Assert.Equal((short)100, db.Scalar("SELECT [max_length] FROM sys.columns WHERE [object_id] = OBJECT_ID(N'dbo.Imported') AND [name] = N'Name'"));
+                Assert.Equal(1234.56m, db.Scalar("SELECT [Amount] FROM [dbo].[Imported] WHERE [Id] = 1"));
             }
         }
 
