@@ -83,7 +83,7 @@ namespace SelsaRen.Pump.Core.Tasks
 			}
 
 			ProgressForm.StartProgressForm(false, IMPORTING_DATA, ProgressInfo, Progress_StartWorkInternal);
-			Project.ImportedTables = Project.ProjectConfig.ImportExecution.Select(c => c.TargetTable).ToList();
+			Project.ImportedTables = Project.ProjectConfig.ImportExecution.Select(c => c.TargetTable).Where(t => t != null).ToList();
 			watch.Stop();
 			Project.ProcessDuration = Math.Round(watch.ElapsedMilliseconds / 1000d, 2);
 			m_trackFeature.AddOrChangeFeature("ExecuteTime(h:m:s)", watch.Elapsed.Hours + ":" + watch.Elapsed.Minutes
