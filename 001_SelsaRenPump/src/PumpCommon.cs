@@ -117,7 +117,7 @@ namespace SelsaRen.Pump.Core.Otpions
 			if (File.Exists(path))
 			{
 				StreamReader reader = null;
-				Object objectDeserialized = new Object();
+				Object objectDeserialized = null;
 				try
 				{
 					XmlSerializer xmlSerializer = new XmlSerializer(objectToDeserialize.GetType());
