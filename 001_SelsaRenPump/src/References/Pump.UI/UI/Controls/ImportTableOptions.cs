@@ -390,6 +390,11 @@ namespace SelsaRen.Pump.UI.Controls.Import
                 default:
                     break;
             }
+
+            DeAttachEvent();
+            InitializeDataSource();
+            AttachEvents();
+            ChangeTable();
         }
 
         private void UnBindData()
