@@ -50,6 +50,10 @@ namespace SelsaRen.Pump.Core.DataReader
 
             foreach (var insert in new SqlScriptParser().Parse(textBuilder.ToString()))
             {
+                if (!string.IsNullOrEmpty(ImportTable) && insert.Table != ImportTable)
+                {
+                    continue;
+                }
                 if (importData.Headers.Count == 0)
                 {
                     foreach (var column in insert.Columns)
