@@ -65,7 +65,7 @@ namespace SelsaRen.Pump.Core.DataReader
                     string value = m_document.GetText(row.Cells[index].Range);
                     if (m_autoTrim)
                     {
-                        value = value.Replace(" ", string.Empty).Replace("\t", string.Empty);
+                        value = value.Trim(' ', '\t');
                     }
                     dataRow[index] = value;
                 }
