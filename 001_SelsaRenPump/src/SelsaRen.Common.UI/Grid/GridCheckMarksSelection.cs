@@ -274,7 +274,8 @@ namespace DevExpress.XtraGrid.Selection {
 
             foreach (int rowHandle in rowHandles)
             {
-                if (!((bool)View.GetRowCellValue(rowHandle, checkedCol)))
+                object value = View.GetRowCellValue(rowHandle, checkedCol);
+                if (!(value is bool) || !((bool)value))
                     return false;
             }
 
