@@ -120,9 +120,9 @@ namespace SelsaRen.Pump.Core {
         public string ParseToXml(string path = "") {
             if (!string.IsNullOrEmpty(path)) this.m_path = path;
             
-            string outString = string.Format("<DatabaseList Name=\"{0}\">\r\n", this.m_name);
+            string outString = string.Format("<DatabaseList Name=\"{0}\">\r\n", System.Security.SecurityElement.Escape(this.m_name));
             foreach (DeploymentDatabase db in this.m_dbs) {
-                outString += string.Format("<Database ServerName=\"{0}\" DatabaseName=\"{1}\" Checked=\"{2}\" TrustedConnection=\"{3}\" Login=\"{4}\" StoreEncryptedPassword=\"{5}\" Password=\"{6}\"/>\r\n", db.ServerName, db.DatabaseName, db.Checked, db.TrustedConnection, db.Login, db.StoreEncryptedPassword, SelsaRen.Common.Misc.Crypto2.Encrypt(db.DatabaseInfo.Password));
+                outString += string.Format("<Database ServerName=\"{0}\" DatabaseName=\"{1}\" Checked=\"{2}\" TrustedConnection=\"{3}\" Login=\"{4}\" StoreEncryptedPassword=\"{5}\" Password=\"{6}\"/>\r\n", System.Security.SecurityElement.Escape(db.ServerName), System.Security.SecurityElement.Escape(db.DatabaseName), db.Checked, db.TrustedConnection, System.Security.SecurityElement.Escape(db.Login), db.StoreEncryptedPassword, db.StoreEncryptedPassword ? System.Security.SecurityElement.Escape(SelsaRen.Common.Misc.Crypto2.Encrypt(db.DatabaseInfo.Password)) : string.Empty);
             }
             outString += "</DatabaseList>";
             return outString;
