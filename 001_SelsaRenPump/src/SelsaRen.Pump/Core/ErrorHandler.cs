@@ -138,7 +138,7 @@ namespace SelsaRen.Pump.Core
                         Severity = Severity.Medium
                     };
                     PumpErrors.Add(pumpError);
-                    return;
+                    continue;
                 }
                 var notNullColumns = configuration.TargetTable.Columns.Where(column => !column.BaseColumn.IsNullable).ToList();
                 var primaryKeyColumn = configuration.TargetTable.Columns.FirstOrDefault(x => x.IsPrimaryKey);
