@@ -104,7 +104,7 @@ namespace SelsaRen.Pump.Core
 
                 ProgressForm.StartProgressForm(true, ParsingScript, ProgressInfo, Progress_StartWorkInternal);
 
-                return !string.IsNullOrEmpty(Errors);
+                return m_hasError || !string.IsNullOrEmpty(Errors);
             }
             catch (Exception)
             {
