@@ -74,8 +74,8 @@ namespace SelsaRen.Pump.Core.FormData
             var values = new List<string>();
             if (m_fixedWidth != 0)
             {
-                for (var i = 0; i + m_fixedWidth <= line.Length; i += m_fixedWidth)
-                    values.Add(line.Substring(i, m_fixedWidth).Trim());
+                for (var i = 0; i < line.Length; i += m_fixedWidth)
+                    values.Add(line.Substring(i, Math.Min(m_fixedWidth, line.Length - i)).Trim());
             }
             if (m_delimiter.HasValue)
             {
