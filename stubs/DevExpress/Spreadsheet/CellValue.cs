@@ -116,6 +116,14 @@ namespace DevExpress.Spreadsheet
         }
 
         /// <summary>
+        /// True for an error value such as #DIV/0!
+        /// </summary>
+        public bool IsError
+        {
+            get { return m_type == CellValueType.Error; }
+        }
+
+        /// <summary>
         /// The text, or null when the value is not text
         /// </summary>
         public string TextValue

@@ -102,6 +102,10 @@ namespace SelsaRen.Pump.Core.DataReader
 							{
 								rowValues.Add(cell.Value.BooleanValue.ToString());
 							}
+							if (cell.Value.IsEmpty || cell.Value.IsError)
+							{
+								rowValues.Add(string.Empty);
+							}
 						}
 						else
 						{
@@ -121,6 +125,10 @@ namespace SelsaRen.Pump.Core.DataReader
 							if (cell.Value.IsBoolean)
 							{
 								rowValues.Add(cell.Value.BooleanValue.ToString());
+							}
+							if (cell.Value.IsEmpty || cell.Value.IsError)
+							{
+								rowValues.Add(string.Empty);
 							}
 						}
 					}
