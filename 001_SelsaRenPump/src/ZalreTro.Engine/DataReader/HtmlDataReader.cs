@@ -20,7 +20,7 @@ namespace SelsaRen.Pump.Core.DataReader
 			HtmlNode tableNode = htmlDocument.DocumentNode.SelectSingleNode("//table[1]");
 			if (tableNode != null)
 			{
-				foreach (HtmlNode tableRow in tableNode.SelectNodes("//tr"))
+				foreach (HtmlNode tableRow in tableNode.SelectNodes(".//tr"))
 				{
 					if (tableRow.ParentNode.Name == "thead")
 					{
@@ -45,7 +45,7 @@ namespace SelsaRen.Pump.Core.DataReader
 		private void ReadData(HtmlNode rowNode, ImportData importData)
 		{
 			List<string> rowValues = new List<string>();
-			foreach (HtmlNode cell in rowNode.SelectNodes("td"))
+			foreach (HtmlNode cell in rowNode.Elements("td"))
 			{
 				rowValues.Add(WebUtility.HtmlDecode(cell.InnerText));
 			}
