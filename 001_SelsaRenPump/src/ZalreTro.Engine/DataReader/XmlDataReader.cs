@@ -43,9 +43,12 @@ namespace SelsaRen.Pump.Core.DataReader
 			try
 			{
 				// Read the BOM
-				string fileContent = File.ReadLines(importFileName).First();
-				string utf8Bom = Encoding.UTF8.GetString(Encoding.UTF8.GetPreamble());
-				if (fileContent.StartsWith(utf8Bom))
+				byte[] utf8Bom = Encoding.UTF8.GetPreamble();
+				byte[] fileStart = new byte[utf8Bom.Length];
+				int bytesRead;
+				using (FileStream stream = File.OpenRead(importFileName))
+					bytesRead = stream.Read(fileStart, 0, fileStart.Length);
+				if (bytesRead == utf8Bom.Length && fileStart.SequenceEqual(utf8Bom))
 				{
 					return true;
 				}
