@@ -542,9 +542,10 @@ namespace SelsaRen.Pump.UI
                     return xmlSerializer.Deserialize(streamReader) as GuiOptions;
                     }
                 }
-            catch
+            catch (Exception ex)
                 {
-                return null;
+                Logger.Exception(ex);
+                return new GuiOptions();
                 }
             }
 
