@@ -65,6 +65,7 @@ namespace SelsaRen.Pump.UI.Classes
 
 		public bool StartWork()
 		{
+			IsStopped = false;
 			m_worker = new Thread(OnStartWorkInternal)
 			{
 				Name = "ProcessThread"
@@ -77,7 +78,7 @@ namespace SelsaRen.Pump.UI.Classes
 				Thread.Sleep(500);
 			}
 
-			return m_worker.ThreadState != ThreadState.Aborted;
+			return !IsStopped && (m_worker.ThreadState & (ThreadState.Aborted | ThreadState.AbortRequested)) == 0;
 		}
 
 		#endregion
