@@ -725,18 +725,18 @@ namespace SelsaRen.Pump.Core
                                             m_xmlRoot.OwnerDocument.CreateElement(XmlStrings.TABLE_INFO_NODE)), table);
                 }
 
+                var preQueries = projectNode.AppendChild(
+                            m_xmlRoot.OwnerDocument.CreateElement(XmlStrings.PRE_QUERIES_NODE));
                 foreach (var query in ExportConfiguration.PreQueries)
                 {
-                    WriteQueryInfo(
-                        projectNode.AppendChild(
-                            m_xmlRoot.OwnerDocument.CreateElement(XmlStrings.PRE_QUERIES_NODE)), query);
+                    WriteQueryInfo(preQueries, query);
                 }
 
+                var postQueries = projectNode.AppendChild(
+                            m_xmlRoot.OwnerDocument.CreateElement(XmlStrings.POST_QUERIES_NODE));
                 foreach (var query in ExportConfiguration.PostQueries)
                 {
-                    WriteQueryInfo(
-                        projectNode.AppendChild(
-                            m_xmlRoot.OwnerDocument.CreateElement(XmlStrings.POST_QUERIES_NODE)), query);
+                    WriteQueryInfo(postQueries, query);
                 }
             }
         }
