@@ -13,6 +13,7 @@ namespace SelsaRen.Pump.Core.DataReader
 		private readonly List<string> m_headers = new List<string>();
 		private readonly Encoding m_importFileEncoding;
 		private readonly List<string> m_values = new List<string>();
+		private readonly List<string> m_propertyNames = new List<string>();
 		private ImportData m_importData;
 		private bool m_isArrayJson;
 
@@ -24,6 +25,7 @@ namespace SelsaRen.Pump.Core.DataReader
 		public override Task<ImportData> ReadAsync()
 		{
 			m_importData = new ImportData();
+			m_headers.Clear();
 			using (var reader = new StreamReader(ImportFilePath, m_importFileEncoding))
 			using (var jsonReader = new JsonTextReader(reader))
 			{
@@ -72,7 +74,7 @@ namespace SelsaRen.Pump.Core.DataReader
             }
             if ((reader.Depth == 1 && m_isArrayJson) || (reader.Depth == 2 && !m_isArrayJson))
             {
-                m_headers.Clear();
+                m_propertyNames.Clear();
                 m_values.Clear();
                 return true;
             }
@@ -93,7 +95,14 @@ namespace SelsaRen.Pump.Core.DataReader
 					});
 				}
 
-                m_importData.AddDataRow(m_values.ToArray());
+                var row = new string[m_headers.Count];
+                for (var i = 0; i < m_propertyNames.Count && i < m_values.Count; i++)
+                {
+                    var index = m_headers.IndexOf(m_propertyNames[i]);
+                    if (index >= 0)
+                        row[index] = m_values[i];
+                }
+                m_importData.AddDataRow(row);
                 if (m_importData.DataRows.Count == ReadDataLimit)
 					return false;
 				return true;
@@ -131,6 +140,7 @@ namespace SelsaRen.Pump.Core.DataReader
 			{
 				if (m_importData.Headers.Count == 0)
 					m_headers.Add(reader.Value.ToString());
+				m_propertyNames.Add(reader.Value.ToString());
 
 				return true;
 			}
