@@ -311,7 +311,7 @@ namespace SelsaRen.Pump.UI.Controls.Import
                 }
             }
 
-            else if (UpdateConfigs != null)
+            if (UpdateConfigs != null)
             {
                 if (string.IsNullOrEmpty(model.FilePath))
                 {
@@ -555,8 +555,8 @@ namespace SelsaRen.Pump.UI.Controls.Import
                 return;
             }
 
-            foreach (var i in selectedRow)
-                if (gvMain.GetRow(i) is ImportSourceInformation model)
+            foreach (var row in selectedRow.Select(h => gvMain.GetRow(h)).ToList())
+                if (row is ImportSourceInformation model)
                 {
                     RemoveConfiguration(model);
                     ClearPreviewData();
