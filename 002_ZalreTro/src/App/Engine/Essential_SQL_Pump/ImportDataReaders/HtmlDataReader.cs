@@ -41,7 +41,7 @@ namespace SelsaRen.Pump.Engine.Import
             }
 
             var valueNodes = m_dataRows[m_rowIndex].SelectNodes("td");
-            foreach (var cellNode in valueNodes)
+            foreach (var cellNode in valueNodes ?? Enumerable.Empty<HtmlNode>())
             {
                 AddValue(GetCellNodeValue(cellNode));
             }
