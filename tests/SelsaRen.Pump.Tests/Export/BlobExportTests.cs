@@ -32,9 +32,9 @@ namespace SelsaRen.Pump.Tests.Export
 
                 Assert.Empty((await Shop.ExportAsync(connector, configuration)).Errors);
 
-                Assert.Equal(new[] { "1-Ann.blob", "3-Cid.blob" }, Directory.GetFiles(db.File("items")).Select(Path.GetFileName).OrderBy(n => n));
-                Assert.Equal(new byte[] { 0xFF, 0x00 }, File.ReadAllBytes(db.File("items/3-Cid.blob")));
-                Assert.Equal(new byte[] { 0x01, 0x02 }, File.ReadAllBytes(db.File("dear/dear1.blob")));
+                Assert.Equal(new[] { "1-Ann", "3-Cid" }, Directory.GetFiles(db.File("items")).Select(Path.GetFileName).OrderBy(n => n));
+                Assert.Equal(new byte[] { 0xFF, 0x00 }, File.ReadAllBytes(db.File("items/3-Cid")));
+                Assert.Equal(new byte[] { 0x01, 0x02 }, File.ReadAllBytes(db.File("dear/dear1")));
                 Assert.Single(Directory.GetFiles(db.File("dear")));
             }
         }

@@ -264,7 +264,7 @@ namespace SelsaRen.Pump.Engine.Export
                 }
             }
 
-            return fileName + ".blob";
+            return fileName;
         }
 
         private void CheckCurrentQueryColumnMappings()
