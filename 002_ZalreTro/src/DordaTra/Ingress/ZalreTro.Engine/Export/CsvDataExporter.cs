@@ -78,7 +78,7 @@ namespace SelsaRen.Pump.Engine.Export
                 content = content.Replace(m_configuration.QuoteChar.ToString(), new string(m_configuration.QuoteChar, 2));
             }
 
-            if (!forceQuote && content.IndexOf(m_configuration.SeparatorChar) != -1)
+            if (!forceQuote && (content.IndexOf(m_configuration.SeparatorChar) != -1 || content.IndexOf('\r') != -1 || content.IndexOf('\n') != -1))
             {
                 forceQuote = true;
             }
