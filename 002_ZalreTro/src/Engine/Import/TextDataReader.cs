@@ -60,9 +60,9 @@ namespace SelsaRen.Pump.Engine.Import
             // Fixed size text format
             if (m_configuration.FixedWidth > 0)
             {
-                for (var i = 0; i + m_configuration.FixedWidth <= line.Length; i += (int) m_configuration.FixedWidth)
+                for (var i = 0; i < line.Length; i += (int) m_configuration.FixedWidth)
                 {
-                    var text = line.Substring(i, (int) m_configuration.FixedWidth);
+                    var text = line.Substring(i, System.Math.Min((int) m_configuration.FixedWidth, line.Length - i));
                     AddValue(text.Trim());
                 }
             }
