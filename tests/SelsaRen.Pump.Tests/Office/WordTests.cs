@@ -119,7 +119,7 @@ namespace SelsaRen.Pump.Tests.Office
         }
 
         [Fact]
-        public async Task ImportsEveryRowOfTheFirstTableOfADocumentWithoutSpacesAndTabsWhenTrimming()
+        public async Task ImportsEveryRowOfTheFirstTableOfADocumentTrimmedWhenTrimming()
         {
             using (var db = new TestDatabase(OfficeData.Shop))
             {
@@ -140,7 +140,7 @@ namespace SelsaRen.Pump.Tests.Office
 
                 var imported = await OfficeData.ImportAsync(db, configuration, "Id", "Name");
 
-                Assert.Equal(new[] { new object[] { 7, "DeeJr" }, new object[] { 8, "Eve" } }, imported);
+                Assert.Equal(new[] { new object[] { 7, "Dee\t Jr" }, new object[] { 8, "Eve" } }, imported);
             }
         }
 

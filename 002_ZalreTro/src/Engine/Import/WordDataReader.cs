@@ -124,8 +124,8 @@ namespace SelsaRen.Pump.Engine.Import
                 return cellValue;
             }
 
-            // Replace whitespace and tabs when importing documents
-            return cellValue.Replace(" ", string.Empty).Replace("\t", string.Empty);
+            // Trim whitespace and tabs when importing documents
+            return cellValue.Trim();
         }
 
         #endregion
