@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -153,6 +154,7 @@ namespace SelsaRen.Pump.Engine.Import
             if (element != null)
             {
                 int index = 0;
+                var mappedValues = new SortedDictionary<int, object>();
                 foreach (XAttribute attribute in element.Attributes())
                 {
                     if (m_configuration.AttributeMappings.Count > 0)
@@ -160,15 +162,8 @@ namespace SelsaRen.Pump.Engine.Import
                         int targetIndex;
                         if (m_configuration.AttributeMappings.TryGetValue(attribute.Name.LocalName, out targetIndex))
                         {
-                            if (targetIndex > index)
-                            {
-                                for (var i = 0; i < targetIndex - index; i++)
-                                {
-                                    AddValue(DBNull.Value);
-                                }
-                            }
-
-                            index = targetIndex + 1;
+                            mappedValues[targetIndex] = attribute.Value;
+                            continue;
                         }
                         else
                         {
@@ -178,6 +173,21 @@ namespace SelsaRen.Pump.Engine.Import
                     }
 
                     AddValue(attribute.Value);
+                }
+
+                foreach (KeyValuePair<int, object> mappedValue in mappedValues)
+                {
+                    int targetIndex = mappedValue.Key;
+                    if (targetIndex > index)
+                    {
+                        for (var i = 0; i < targetIndex - index; i++)
+                        {
+                            AddValue(DBNull.Value);
+                        }
+                    }
+
+                    AddValue(mappedValue.Value);
+                    index = targetIndex + 1;
                 }
             }
         }
