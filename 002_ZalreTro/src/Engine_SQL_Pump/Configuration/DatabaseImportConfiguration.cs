@@ -73,25 +73,25 @@ namespace SelsaRen.Pump.Engine.Configuration
 			base.ReadXml(rootNode);
 
 			var customQueryNode = rootNode.SelectSingleNode("CustomQuery");
-			CustomQuery = customQueryNode.InnerText;
+			CustomQuery = customQueryNode?.InnerText;
 
 			var databaseNode = rootNode.SelectSingleNode("Database");
-			Database = databaseNode.InnerText;
+			Database = databaseNode?.InnerText;
 
 			var passwordNode = rootNode.SelectSingleNode("Password");
-			Password = passwordNode.InnerText;
+			Password = passwordNode?.InnerText;
 
 			var serverNode = rootNode.SelectSingleNode("ServerName");
-			ServerName = serverNode.InnerText;
+			ServerName = serverNode?.InnerText;
 
 			var sourceTableNode = rootNode.SelectSingleNode("SourceTable");
-			SourceTable = sourceTableNode.InnerText;
+			SourceTable = sourceTableNode?.InnerText;
 
 			var usernameNode = rootNode.SelectSingleNode("Username");
-			Username = usernameNode.InnerText;
+			Username = usernameNode?.InnerText;
 
             var connectionStringNode = rootNode.SelectSingleNode("ConnectionString");
-            ConnectionString = connectionStringNode.InnerText;
+            ConnectionString = connectionStringNode?.InnerText;
 		}
 
 		public override void WriteToXml(XmlNode rootNode)
