@@ -440,6 +440,7 @@ namespace SelsaRen.Pump.Core
         {
             var conf = config.DeepClone();
             conf.TargetTable = null;
+            conf.TargetTableName = null;
 
             return conf;
         }

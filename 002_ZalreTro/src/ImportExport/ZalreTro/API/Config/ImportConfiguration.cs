@@ -155,7 +155,7 @@ namespace SelsaRen.Pump.Engine.Configuration
             rootNode.AppendChild(iFile);
             var iMode = CreateXmlElement(rootNode, "ImportMode", Mode.ToString());
             rootNode.AppendChild(iMode);
-            var targetTable = CreateXmlElement(rootNode, "TargetTable", TargetTable?.QualifiedName);
+            var targetTable = CreateXmlElement(rootNode, "TargetTable", TargetTable?.QualifiedName ?? m_targetTableName);
             rootNode.AppendChild(targetTable);
             var newTableName = CreateXmlElement(rootNode, "NewTableName", NewTableName);
             rootNode.AppendChild(newTableName);
