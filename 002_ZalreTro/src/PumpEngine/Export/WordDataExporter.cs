@@ -18,6 +18,7 @@ namespace SelsaRen.Pump.Engine.Export
 
 		private readonly WordExportConfiguration m_configuration;
 		private Table table;
+		private bool firstRowFilled;
 
 		/// <summary>
 		/// Table data exporter allowing to export table data into Word format.
@@ -44,6 +45,7 @@ namespace SelsaRen.Pump.Engine.Export
 			table.TableLayout = TableLayoutType.Fixed;
 			table.PreferredWidth = 5000f;
 			table.PreferredWidthType = WidthType.FiftiethsOfPercent;
+			firstRowFilled = m_configuration.IncludeHeader;
 
 			SetBorderStyle();
 
@@ -192,7 +194,8 @@ namespace SelsaRen.Pump.Engine.Export
 			{
 				table.BeginUpdate();
 
-				TableRow lastRow = table.Rows.Append();
+				TableRow lastRow = firstRowFilled ? table.Rows.Append() : table.FirstRow;
+				firstRowFilled = true;
 
 				foreach (var column in CurrentTable.Columns)
 				{
