@@ -60,7 +60,7 @@ namespace SelsaRen.Pump.Engine.Import
                     return ConvertToByte(value);
 
                 case SqlDbType.Bit:
-                    return bool.Parse(value);
+                    return value == "1" || (value != "0" && bool.Parse(value));
 
                 case SqlDbType.DateTime:
                 case SqlDbType.SmallDateTime:
