@@ -43,11 +43,11 @@ namespace SelsaRen.Pump.Engine.Import
 
             try
             {
-                Task.Run(async () => await ExecutePreScriptAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
+                await ExecutePreScriptAsync().ConfigureAwait(false);
 
-                Task.Run(async () => await ImportTableDataAsync(scriptFileName).ConfigureAwait(false)).GetAwaiter().GetResult();
+                await ImportTableDataAsync(scriptFileName).ConfigureAwait(false);
 
-                Task.Run(async () => await ExecutePostScriptAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
+                await ExecutePostScriptAsync().ConfigureAwait(false);
             }
             catch (Exception e) when (ReferenceEquals(e, m_lastHandledException))
             {
