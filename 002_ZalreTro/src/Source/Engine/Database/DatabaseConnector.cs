@@ -20,7 +20,7 @@ namespace SelsaRen.Pump.Engine.Database
         /// <summary>
         /// Regex that represents GO command
         /// </summary>
-        private static readonly Regex m_goRegex = new Regex(@"\bGO\b", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        private static readonly Regex m_goRegex = new Regex(@"^[ \t]*GO[ \t]*\r?$", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled);
 
         /// <summary>
         /// Connection string for connecting to database.
