@@ -64,7 +64,7 @@ namespace SelsaRen.Pump.Engine.Export
                                                                 Encoding = TableDataWriter.Encoding,
                                                                 Indent = true
                                                             });
-            await m_xmlWriter.WriteStartElementAsync(null, CurrentTable.Name, null).ConfigureAwait(false);
+            await m_xmlWriter.WriteStartElementAsync(null, CurrentTable.Name.Replace(" ", "_"), null).ConfigureAwait(false);
 
             // Write schema information if option is set
             if (m_configuration.WriteSchema)
@@ -80,7 +80,7 @@ namespace SelsaRen.Pump.Engine.Export
         protected override async Task ExportDataRecordAsync()
         {
             await m_xmlWriter.WriteStartElementAsync(m_configuration.WriteSchema ? "x" : null,
-                                                     Singularize(CurrentTable.Name), null)
+                                                     Singularize(CurrentTable.Name).Replace(" ", "_"), null)
                              .ConfigureAwait(false);
 
 
@@ -168,7 +168,7 @@ namespace SelsaRen.Pump.Engine.Export
 
             // Schema declaration [3/3]
             await m_xmlWriter.WriteStartElementAsync("xsd", "element", null).ConfigureAwait(false);
-            await m_xmlWriter.WriteAttributeStringAsync(null, "name", null, Singularize(CurrentTable.Name)).ConfigureAwait(false);
+            await m_xmlWriter.WriteAttributeStringAsync(null, "name", null, Singularize(CurrentTable.Name).Replace(" ", "_")).ConfigureAwait(false);
 
             await m_xmlWriter.WriteStartElementAsync("xsd", "complexType", null).ConfigureAwait(false);
 
@@ -177,7 +177,7 @@ namespace SelsaRen.Pump.Engine.Export
             {
                 await m_xmlWriter.WriteStartElementAsync("xsd", "attribute", null).ConfigureAwait(false);
 
-                await m_xmlWriter.WriteAttributeStringAsync(null, "name", null, column.Name).ConfigureAwait(false);
+                await m_xmlWriter.WriteAttributeStringAsync(null, "name", null, column.Name.Replace(" ", "_")).ConfigureAwait(false);
 
                 var dataType = GetXmlTypeForColumn(column);
                 if (!string.IsNullOrEmpty(dataType))
@@ -292,11 +292,11 @@ namespace SelsaRen.Pump.Engine.Export
             {
                 if (type == SqlDbType.Date)
                 {
-                    return string.Format("{0:yyyy-MM-dd}", value);
+                    return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd}", value);
                 }
                 else
                 {
-                    return string.Format("{0:yyyy-MM-ddTHH:mm:ss}", value);
+                    return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-ddTHH:mm:ss}", value);
                 }
             }
 
