@@ -29,12 +29,18 @@ namespace SelsaRen.Pump.Engine.Import
 			foreach (var column in columns)
 			{
 				if (m_columnNames.Contains(GetName(column), StringComparer.InvariantCultureIgnoreCase))
+				{
 					yield return column;
+					continue;
+				}
 
 				foreach (var template in m_templates)
 				{
 					if (template.Columns.Any(x => x.Name.Equals(GetName(column), StringComparison.InvariantCultureIgnoreCase)))
+					{
 						yield return column;
+						break;
+					}
 				}
 			}
 		}
