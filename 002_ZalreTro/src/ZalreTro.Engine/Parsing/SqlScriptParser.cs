@@ -205,7 +205,7 @@ namespace SelsaRen.Pump.Engine.Parsing
 
 			if (result.StartsWith("'") || result.StartsWith("N'"))
 			{
-				if (!result.EndsWith("'"))
+				if (result.TrimStart('N').Length < 2 || result.Count(c => c == '\'') % 2 != 0)
 				{
 					var part = GetSubstring(false, false, '\'');
 					while (CurrentChar == '\'' && NextChar == '\'')
