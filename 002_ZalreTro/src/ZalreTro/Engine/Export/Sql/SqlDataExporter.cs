@@ -268,7 +268,7 @@ namespace SelsaRen.Pump.Engine.Export
 
         private void AppendSetColumns(StringBuilder dataBuilder, int indentLength, bool isOneLine)
         {
-            var columns = ScriptColumns.Where(column => !column.IsKey).ToArray();
+            var columns = ScriptColumns.Where(column => !column.IsKey && !column.IsIdentity).ToArray();
 
             for (var index = 0; index < columns.Length; index++)
             {
@@ -366,15 +366,16 @@ namespace SelsaRen.Pump.Engine.Export
                 case SqlDbType.Bit:
                     return GetBooleanString(value);
                 case SqlDbType.Char:
+                case SqlDbType.Text:
+                case SqlDbType.VarChar:
+                    return GetTextString(value);
                 case SqlDbType.NChar:
                 case SqlDbType.NText:
                 case SqlDbType.NVarChar:
-                case SqlDbType.Text:
-                case SqlDbType.VarChar:
                 case SqlDbType.Xml:
-                    return GetTextString(value);
+                    return "N" + GetTextString(value);
                 case SqlDbType.Date:
-                    return string.Format("'{0:yyyyMMdd}'", value);
+                    return string.Format(CultureInfo.InvariantCulture, "'{0:yyyyMMdd}'", value);
                 case SqlDbType.DateTime:
                 case SqlDbType.SmallDateTime:
                 case SqlDbType.DateTime2:
@@ -443,17 +444,17 @@ namespace SelsaRen.Pump.Engine.Export
 
         private static string GetDateTimeString(object value)
         {
-            return string.Format("'{0:yyyyMMdd HH:mm:ss}'", value);
+            return string.Format(CultureInfo.InvariantCulture, "'{0:yyyyMMdd HH:mm:ss.fff}'", value);
         }
 
         private static string GetDateTimeOffsetString(object value)
         {
-            return string.Format("'{0:yyyyMMdd HH:mm:ss zzz}'", value);
+            return string.Format(CultureInfo.InvariantCulture, "'{0:yyyyMMdd HH:mm:ss.fff zzz}'", value);
         }
 
         private static string GetTimeString(object value)
         {
-            return string.Format("'{0:hh\\:mm\\:ss}'", value);
+            return string.Format(CultureInfo.InvariantCulture, "'{0:hh\\:mm\\:ss\\.fffffff}'", value);
         }
 
         private static string GetTextString(object value)
