@@ -65,7 +65,7 @@ namespace SelsaRen.Common.Scripting
                 case float f:
                     return f.ToString("R", CultureInfo.InvariantCulture);
                 case IFormattable number:
-                    return number.ToString(null, CultureInfo.InvariantCulture);
+                    return (number is Enum ? (IFormattable)Convert.ChangeType(number, Enum.GetUnderlyingType(number.GetType()), CultureInfo.InvariantCulture) : number).ToString(null, CultureInfo.InvariantCulture);
                 case char[] chars:
                     return "N'" + new string(chars).Replace("'", "''") + "'";
                 default:
