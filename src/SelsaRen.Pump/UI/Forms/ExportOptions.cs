@@ -261,6 +261,11 @@ namespace SelsaRen.Pump.UI.Forms
         private void CreateEditor(OptionEditor editor, Type type, object value)
         {
             var dateType = Nullable.GetUnderlyingType(type) ?? type;
+            if (dateType != typeof(DateTime))
+            {
+                // Other nullable options are edited as their underlying type
+                type = dateType;
+            }
             if (value == null && type.IsValueType && Nullable.GetUnderlyingType(type) == null)
             {
                 value = Activator.CreateInstance(type);
@@ -294,7 +299,7 @@ namespace SelsaRen.Pump.UI.Forms
                 var picker = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM-dd HH:mm:ss", ShowCheckBox = type != dateType, Width = 180 };
                 if (value != null)
                 {
-                    picker.Value = (DateTime)value;
+                    picker.Value = (DateTime)value < picker.MinDate ? picker.MinDate : (DateTime)value;
                 }
                 picker.Checked = value != null;
                 picker.ValueChanged += OnOptionChanged;
