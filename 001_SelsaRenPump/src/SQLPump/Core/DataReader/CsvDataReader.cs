@@ -34,7 +34,7 @@ namespace SelsaRen.Pump.Core.DataReader
                     {
                         if (m_headerPosition == 0)
                         {
-                            string[] data = line.Split(m_separator);
+                            string[] data = SelsaRen.Pump.Engine.Import.CsvDataReader.SplitLine(line, m_separator).ToArray();
                             for (int index = 0; index < data.Length; index++)
                             {
                                 importData.AddHeader(string.Format("Column {0}", index + 1));
@@ -42,7 +42,7 @@ namespace SelsaRen.Pump.Core.DataReader
                         }
                         else if (lineIndex + 1 == m_headerPosition)
                         {
-                            foreach (var value in line.Split(m_separator))
+                            foreach (var value in SelsaRen.Pump.Engine.Import.CsvDataReader.SplitLine(line, m_separator))
                             {
                                 importData.AddHeader(value.Trim('"'));
                             }
@@ -52,7 +52,7 @@ namespace SelsaRen.Pump.Core.DataReader
                     }
                     if (lineIndex >= m_skipLinesCount)
                     {
-                        var row = line.Split(m_separator).Select((string value) => value.Trim('"'));
+                        var row = SelsaRen.Pump.Engine.Import.CsvDataReader.SplitLine(line, m_separator).Select((string value) => value.Trim('"'));
                         importData.AddDataRow(row);
                         if (importData.DataRows.Count == ReadDataLimit)
                         {
