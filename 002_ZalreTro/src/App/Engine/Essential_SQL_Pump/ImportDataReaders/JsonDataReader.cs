@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using SelsaRen.Pump.Engine.Configuration;
@@ -10,6 +11,7 @@ namespace SelsaRen.Pump.Engine.Import
     {
         private readonly JsonTextReader m_jsonReader;
         private bool m_isStart = true;
+        private readonly List<string> m_headers = new List<string>();
 
         public JsonDataReader(TextReader textReader, DatabaseConnector databaseConnector, ImportConfiguration configuration) : base(databaseConnector, configuration)
         {
@@ -76,6 +78,9 @@ namespace SelsaRen.Pump.Engine.Import
         {
             if (m_jsonReader.Read() && m_jsonReader.TokenType == JsonToken.StartObject)
             {
+                var isFirstObject = m_headers.Count == 0;
+                var values = new Dictionary<string, object>();
+                string propertyName = null;
                 while (m_jsonReader.Read() && m_jsonReader.TokenType != JsonToken.EndObject)
                 {
                     switch (m_jsonReader.TokenType)
@@ -86,15 +91,24 @@ namespace SelsaRen.Pump.Engine.Import
                         case JsonToken.Integer:
                         case JsonToken.Float:
                         case JsonToken.Null:
-                            AddValue(m_jsonReader.Value);
+                            values[propertyName] = m_jsonReader.Value;
                             break;
 
                         case JsonToken.PropertyName:
+                            propertyName = (string)m_jsonReader.Value;
+                            if (isFirstObject)
+                                m_headers.Add(propertyName);
                             break;
 
                         default:
                             return false;
                     }
+                }
+
+                foreach (var header in m_headers)
+                {
+                    values.TryGetValue(header, out var value);
+                    AddValue(value);
                 }
 
                 return true;
