@@ -45,8 +45,9 @@ namespace SelsaRen.Pump.Tests.App
             ["csv"] = "Id,Name\n1,Ann\n2,Bob\n",
             ["txt"] = "Id\tName\n1\tAnn\n2\tBob\n",
             ["xml"] = "<Clients><Client Id=\"1\" Name=\"Ann\" /><Client Id=\"2\" Name=\"Bob\" /></Clients>",
-            ["json"] = "[{\"Id\": 1, \"Name\": \"Ann\"}, {\"Id\": 2, \"Name\": \"Bob\"}]",
-            ["html"] = "<table><thead><tr><th>Id</th><th>Name</th></tr></thead><tr><td>1</td><td>Ann</td></tr><tr><td>2</td><td>Bob</td></tr></table>",
+            ["json"] = "[{\"Id\": 1, \"Name\": \"Ann\"}, {\"Name\": \"Bob\", \"Id\": 2}]",
+            ["html"] = "<table><thead><tr><th>Id</th><th>Name</th></tr></thead><tr><td>1</td><td>Ann</td></tr><tr><td>2</td><td>Bob</td></tr></table>" +
+                       "<table><tr><td>9</td><td>Other</td></tr></table>",
             ["sql"] = "INSERT INTO [dbo].[Client] ([Id], [Name]) VALUES (1, N'Ann')\nINSERT INTO [dbo].[Client] ([Id], [Name]) VALUES (2, N'Bob')\n"
         };
 

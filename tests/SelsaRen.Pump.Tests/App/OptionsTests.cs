@@ -88,6 +88,17 @@ namespace SelsaRen.Pump.Tests.App
         }
 
         [Fact]
+        public void AnUnreadableOptionsFileGivesTheDefaultsAtTheNextStart()
+        {
+            File.WriteAllText(OptionsFile(), "<GuiOptions");
+
+            var read = ReadAsAtStart();
+
+            Assert.NotNull(read);
+            Assert.Equal(StartType.NewProject, read.StartType);
+        }
+
+        [Fact]
         public void CancelLeavesTheOptions()
         {
             using (var form = Ui.OpenMainForm())

@@ -27,6 +27,7 @@ namespace SelsaRen.Pump.Tests.App
                 new SelectExportFileFormatControl().ShowExportOptionsButtons("Csv");
                 ((CsvExportConfiguration)form.Project.ExportConfiguration).SeparatorChar = ';';
                 form.Project.ExportConfiguration.PreQueries.Add(new CustomQuery("Before", "SELECT 1"));
+                form.Project.ExportConfiguration.PreQueries.Add(new CustomQuery("Also before", "SELECT 2"));
                 var path = db.File("shop.axpp");
                 var checkedColumns = MainWindowTests.Checked(form);
 
@@ -38,7 +39,7 @@ namespace SelsaRen.Pump.Tests.App
                 Assert.Equal(ExportFileFormat.Csv, form.Project.ExportFileFormat);
                 Assert.Equal(';', ((CsvExportConfiguration)form.Project.ExportConfiguration).SeparatorChar);
                 Assert.Equal(ActionType.Export, form.Project.SelectedActionType);
-                Assert.Equal("SELECT 1", form.Project.ExportConfiguration.PreQueries.Single().Text);
+                Assert.Equal(new[] { "SELECT 1", "SELECT 2" }, form.Project.ExportConfiguration.PreQueries.Select(q => q.Text));
                 var text = File.ReadAllText(path);
                 Assert.DoesNotContain(TestDatabase.Password, text);
             }

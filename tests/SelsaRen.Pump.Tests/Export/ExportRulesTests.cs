@@ -52,7 +52,7 @@ namespace SelsaRen.Pump.Tests.Export
             using (var db = new TestDatabase(Shop.Script))
             using (var connector = db.Connect())
             {
-                File.WriteAllText(db.File("pre.sql"), "INSERT INTO [sales].[Item] ([Name], [Paid]) VALUES (N'Dee', 0)\nGO\nDELETE FROM [sales].[Item] WHERE [Id] = 1");
+                File.WriteAllText(db.File("pre.sql"), "INSERT INTO [sales].[Item] ([Name], [Paid]) VALUES (N'Go Dee', 0)\nGO\nDELETE FROM [sales].[Item] WHERE [Id] = 1");
                 var configuration = Names(db.Folder);
                 configuration.PreQueries.Add(new CustomQuery(db.File("pre.sql"), isExternal: true));
                 configuration.PostQueries.Add(new CustomQuery("post", "UPDATE [sales].[Item] SET [Name] = N'Changed'"));
@@ -60,7 +60,7 @@ namespace SelsaRen.Pump.Tests.Export
 
                 await Shop.ExportAsync(connector, configuration);
 
-                Assert.Equal(new[] { "Zoë 中文", "Cid", "Dee" }, File.ReadAllLines(db.File("sales.Item.csv")));
+                Assert.Equal(new[] { "Zoë 中文", "Cid", "Go Dee" }, File.ReadAllLines(db.File("sales.Item.csv")));
                 Assert.Equal(3, db.Scalar("SELECT COUNT(*) FROM [sales].[Item] WHERE [Name] = N'Changed'"));
             }
         }

@@ -46,13 +46,17 @@ namespace SelsaRen.Pump.Tests.Export
         [InlineData(true)]
         public async Task ExportsXmlElementsWithTheValuesAsAttributesAndTheSchemaIfAsked(bool schema)
         {
-            using (var db = new TestDatabase(Shop.Script))
+            using (var db = new TestDatabase(Shop.Script + "CREATE TABLE [sales].[Order Line] ([Id] int NOT NULL);INSERT INTO [sales].[Order Line] VALUES (7);"))
             using (var connector = db.Connect())
             {
                 var configuration = new XmlExportConfiguration { ExportDirectory = db.Folder, WriteSchema = schema };
                 Shop.AddTable(configuration, connector, "sales.Item", "Name", "Note", "Sold", "Price", "Photo");
+                Shop.AddTable(configuration, connector, "sales.Order Line");
 
                 Assert.Empty((await Shop.ExportAsync(connector, configuration)).Errors);
+                var lines = new XmlDocument();
+                lines.Load(db.File("sales.Order Line.xml"));
+                Assert.Equal("7", lines.DocumentElement.SelectSingleNode("*[local-name() = 'Order_Line']/@Id")?.Value);
 
                 var document = new XmlDocument();
                 document.Load(db.File("sales.Item.xml"));

@@ -25,6 +25,7 @@ namespace SelsaRen.Pump.Tests.Export
                 var configuration = new SqlExportConfiguration { ExportDirectory = db.Folder };
                 Shop.AddTable(configuration, connector, "sales.Item");
                 Assert.Empty((await Shop.ExportAsync(connector, configuration)).Errors);
+                Assert.Contains("N'Zoë 中文'", File.ReadAllText(db.File("sales.Item.sql")));
 
                 var import = new SqlImportConfiguration { ImportFile = db.File("sales.Item.sql") };
                 import.TargetTable = copyConnector.Tables.Single(t => t.FullName == "sales.Item");

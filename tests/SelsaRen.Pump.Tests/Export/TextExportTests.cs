@@ -46,10 +46,11 @@ namespace SelsaRen.Pump.Tests.Export
                     ExportDirectory = db.Folder, ExportHeader = false, ForceQuote = false, SeparatorChar = ' ', QuoteChar = '\'', Encoding = TextEncoding.Utf8
                 };
                 Shop.AddTable(configuration, connector, "sales.Item", "Id", "Note");
+                db.Execute("UPDATE [sales].[Item] SET [Note] = N'two' + CHAR(10) + N'lines' WHERE [Id] = 2");
 
                 await Shop.ExportAsync(connector, configuration);
 
-                Assert.Equal(new[] { "1 'says \"hi\", twice'", "2 null", "3 'it''s <b>'" }, File.ReadAllLines(db.File("sales.Item.csv")));
+                Assert.Equal(new[] { "1 'says \"hi\", twice'", "2 'two", "lines'", "3 'it''s <b>'" }, File.ReadAllLines(db.File("sales.Item.csv")));
             }
         }
 

@@ -58,6 +58,7 @@ namespace SelsaRen.Pump.Tests.Import
 
         [Theory]
         [InlineData(ImportMode.Append, false, "C;Cheese;3", "A Apple 1.00|B Bread 2.00|C Cheese 3.00")]
+        [InlineData(ImportMode.Append, true, "C;\"Cheese; aged\";3|D;'t Hooft;4", "A Apple 1.00|B Bread 2.00|C Cheese; aged 3.00|D 't Hooft 4.00")]
         [InlineData(ImportMode.Update, false, "B;Butter;2.5|C;Cheese;3", "A Apple 1.00|B Butter 2.50")]
         [InlineData(ImportMode.AppendOrUpdate, false, "B;Butter;2.5|C;Cheese;3|C;Cream;4", "A Apple 1.00|B Butter 2.50|C Cream 4.00")]
         [InlineData(ImportMode.Delete, false, "B;Bread;2|C;Cheese;3", "A Apple 1.00")]

@@ -66,7 +66,7 @@ namespace SelsaRen.Pump.Tests.Import
                         break;
                     case "fixed":
                         configuration = new TextImportConfiguration { Delimiter = null, FixedWidth = 10 };
-                        content = "150.25    Ann       1990-05-17\n------------------------------\n12.5      Bob       null      \n";
+                        content = "150.25    Ann       1990-05-17\n------------------------------\n12.5      Bob       null\n";
                         break;
                     case "xml":
                         configuration = new XmlImportConfiguration { DataElementName = "Person" };
@@ -74,7 +74,7 @@ namespace SelsaRen.Pump.Tests.Import
                         break;
                     case "json":
                         configuration = new JsonImportConfiguration();
-                        content = "{\"People\": [{\"Balance\": 150.25, \"Name\": \"Ann\", \"Born\": \"1990-05-17\"}, {\"Balance\": 12.5, \"Name\": \"Bob\", \"Born\": null}]}";
+                        content = "{\"People\": [{\"Balance\": 150.25, \"Name\": \"Ann\", \"Born\": \"1990-05-17\"}, {\"Name\": \"Bob\", \"Balance\": 12.5}]}";
                         break;
                     case "html":
                         configuration = new HtmlImportConfiguration { AutoTrimValues = true };

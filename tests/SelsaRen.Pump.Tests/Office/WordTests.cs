@@ -106,12 +106,14 @@ namespace SelsaRen.Pump.Tests.Office
             }
         }
 
-        [Fact]
-        public async Task ImportsAnExportedDocxSkippingItsBookmarkedHeaderRow()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public async Task ImportsAnExportedDocxWithOrWithoutItsBookmarkedHeaderRow(bool includeHeader)
         {
             using (var db = new TestDatabase(OfficeData.Shop))
             {
-                await OfficeData.ExportAsync(db, new WordExportConfiguration(), "dbo.Customer");
+                await OfficeData.ExportAsync(db, new WordExportConfiguration { IncludeHeader = includeHeader }, "dbo.Customer");
                 var configuration = new WordImportConfiguration { ImportFile = db.File("dbo.Customer.docx") };
 
                 Assert.Equal(OfficeData.Customers, await OfficeData.ImportAsync(db, configuration, OfficeData.Columns));
