@@ -1,5 +1,5 @@
 using SelsaRen.Pump.Core;
-using SelsaRen.Pump.Core.Otpions;
+using SelsaRen.Pump.Core.Options;
 using SelsaRen.Pump.Core.Project;
 using SelsaRen.Pump.Engine;
 using SelsaRen.Pump.Properties;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using SelsaRen.Pump.Core;
-using SelsaRen.Pump.Core.Otpions;
+using SelsaRen.Pump.Core.Options;
 using SelsaRen.Pump.Engine;
 using SelsaRen.Pump.Engine.Configuration;
 using SelsaRen.Pump.Engine.Database;

@@ -6,7 +6,7 @@ using SelsaRen.Common.UI.Forms;
 using SelsaRen.Pump.UI;
 using SelsaRen.Pump.UI.Forms;
 
-namespace SelsaRen.Pump.Core.Otpions
+namespace SelsaRen.Pump.Core.Options
 {
 	internal class PumpCommon
 	{
