@@ -78,7 +78,7 @@ namespace DevExpress.XtraGrid.Selection {
                 column.UnboundType = DevExpress.Data.UnboundColumnType.Boolean;
                 column.Width = GetCheckBoxWidth();
                 column.ColumnEdit = edit;
-                view.MouseDown += new MouseEventHandler(gexDatabasesView_MouseDown);
+                view.MouseDown += new MouseEventHandler(View_MouseDown);
                 view.CustomDrawColumnHeader += new ColumnHeaderCustomDrawEventHandler(View_CustomDrawColumnHeader);
                 view.CustomDrawGroupRow += new RowObjectCustomDrawEventHandler(View_CustomDrawGroupRow);
                 view.CustomUnboundColumnData += new CustomColumnDataEventHandler(view_CustomUnboundColumnData);
@@ -96,7 +96,7 @@ namespace DevExpress.XtraGrid.Selection {
                 _view.GridControl.RepositoryItems.Remove(edit);
                 edit.Dispose();
             }
-            _view.MouseDown -= new MouseEventHandler(gexDatabasesView_MouseDown);
+            _view.MouseDown -= new MouseEventHandler(View_MouseDown);
             _view.CustomDrawColumnHeader -= new ColumnHeaderCustomDrawEventHandler(View_CustomDrawColumnHeader);
             _view.CustomDrawGroupRow -= new RowObjectCustomDrawEventHandler(View_CustomDrawGroupRow);
             _view.CustomUnboundColumnData -= new CustomColumnDataEventHandler(view_CustomUnboundColumnData);
@@ -322,7 +322,7 @@ namespace DevExpress.XtraGrid.Selection {
                     InvertRowSelection(View.FocusedRowHandle);
             }
         }
-        void gexDatabasesView_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        void View_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (e.Button != System.Windows.Forms.MouseButtons.Left)
                 return;
