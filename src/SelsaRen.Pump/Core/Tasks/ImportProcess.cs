@@ -69,8 +69,7 @@ namespace SelsaRen.Pump.Core.Tasks
 			{
 				IDataImporter importer = DataImporterFactory.Create(target, configuration);
 
-				ImportConfiguration temp = configuration;
-				m_importTask = new ImportTask(connection, temp, importer, errorHandler);
+				m_importTask = new ImportTask(connection, configuration, importer, errorHandler);
 
 				m_tasks.Enqueue(m_importTask);
 
