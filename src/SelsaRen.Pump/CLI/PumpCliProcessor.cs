@@ -147,12 +147,12 @@ namespace SelsaRen.Pump.CLI
 							runTime.Stop();
 						}
 						// ReSharper disable once RedundantJumpStatement
-						return exitCode;
+						return 0;
 					}
 					else
 					{
 						//not loaded
-						return 0;
+						return 1;
 					}
 				}
 				return exitCode;

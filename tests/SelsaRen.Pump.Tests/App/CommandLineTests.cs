@@ -100,7 +100,7 @@ namespace SelsaRen.Pump.Tests.App
                     csv.ForceQuote = false;
                 });
 
-                Assert.Equal(-1, Run(out string output, "/pr", file));
+                Assert.Equal(0, Run(out string output, "/pr", file));
 
                 Assert.Equal(new[] { "Id;Name", "1;Ann", "2;Bob" }, File.ReadAllLines(db.File("dbo.Customer.csv")));
                 Assert.Equal(new[] { "Id;Title;Price", "7;Pen;1.50" }, File.ReadAllLines(db.File("dbo.Item.csv")));
@@ -144,7 +144,7 @@ namespace SelsaRen.Pump.Tests.App
                     AddSource(project, db.File("items.csv"), "dbo.Item", "Title", "Id");
                 });
 
-                Assert.Equal(-1, Run(out string output, "/pr", file));
+                Assert.Equal(0, Run(out string output, "/pr", file));
 
                 Assert.Equal(2, db.Scalar("SELECT COUNT(*) FROM [dbo].[Customer] WHERE [Name] IN (N'Ann', N'Bob')"));
                 Assert.Equal("Pen", db.Scalar("SELECT [Title] FROM [dbo].[Item] WHERE [Id] = 7"));
@@ -167,7 +167,7 @@ namespace SelsaRen.Pump.Tests.App
         [InlineData("missing")]
         [InlineData("unreadable")]
         [InlineData("login refused")]
-        public void AProjectThatDoesNotLoadRunsNothingAndReturns0(string fault)
+        public void AProjectThatDoesNotLoadRunsNothingAndReturns1(string fault)
         {
             using (var db = new TestDatabase(Shop))
             {
@@ -184,7 +184,7 @@ namespace SelsaRen.Pump.Tests.App
                 }
 
                 // the project's loading reports nothing (the log would, but the command line logs nothing)
-                Assert.Equal(0, Run(out string output, "/pr", file));
+                Assert.Equal(1, Run(out string output, "/pr", file));
 
                 Assert.Equal("", output);
             }
