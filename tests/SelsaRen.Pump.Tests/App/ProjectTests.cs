@@ -134,7 +134,7 @@ namespace SelsaRen.Pump.Tests.App
                 form.Project.ProjectConfig.ImportConfig.Add(source);
                 var execution = source.DeepClone();
                 execution.TargetTable = form.Project.DatabaseConnector.Tables.Single(t => t.FullName == "dbo.Customer");
-                execution.AddColumnMapping("Name", "nvarchar(50)", 0);
+                execution.AddColumnMapping("Name", "nvarchar(50)", 0, true);
                 execution.AddColumnMapping("Note", "nvarchar(max)", 1);
                 form.Project.ProjectConfig.ImportExecution.Add(execution);
 
@@ -146,7 +146,7 @@ namespace SelsaRen.Pump.Tests.App
                 Assert.Equal(db.File("people.csv"), form.Project.ProjectConfig.ImportConfig.Single().ImportFile);
                 var read = (CsvImportConfiguration)form.Project.ProjectConfig.ImportExecution.Single();
                 Assert.Equal(new object[] { "dbo.Customer", ImportMode.Repopulate, 1u }, new object[] { read.TargetTable.FullName, read.Mode, read.HeaderPosition });
-                Assert.Equal(new[] { "Name 0", "Note 1" }, read.ColumnMappings.Select(m => m.TargetColumnName + " " + m.SourceColumnIndex));
+                Assert.Equal(new[] { "Name nvarchar(50) True 0", "Note nvarchar(max) False 1" }, read.ColumnMappings.Select(m => m.TargetColumnName + " " + m.TargetColumnType + " " + m.IsPrimaryKey + " " + m.SourceColumnIndex));
                 Assert.Equal(new[] { "None", "Who", "Remark" }, MainWindowTests.Rows(form).Where(o => o.TableName == "dbo.Customer").Select(o => o.Mapping.Header));
             }
         }

@@ -131,7 +131,15 @@ namespace SelsaRen.Pump.Engine.Configuration
                 var attrNode = nodeList[i];
                 var name = attrNode.FirstChild.InnerText;
                 var index = !int.TryParse(attrNode.LastChild.InnerText, out var mapIndex) ? 0 : mapIndex;
-                AddColumnMapping(name, index);
+                var typeNode = attrNode.SelectSingleNode("ColumnType");
+                if (typeNode == null)
+                {
+                    AddColumnMapping(name, index);
+                }
+                else
+                {
+                    AddColumnMapping(name, typeNode.InnerText, index, bool.TryParse(attrNode.SelectSingleNode("IsPrimaryKey")?.InnerText, out var isPrimaryKey) && isPrimaryKey);
+                }
             }
         }
 
@@ -170,8 +178,12 @@ namespace SelsaRen.Pump.Engine.Configuration
             {
                 var attNode = rootNode?.OwnerDocument?.CreateElement("ColumnInfo");
                 var name = CreateXmlElement(attNode, "ColumnName", item.TargetColumnName);
+                var type = CreateXmlElement(attNode, "ColumnType", item.TargetColumnType);
+                var isPrimaryKey = CreateXmlElement(attNode, "IsPrimaryKey", item.IsPrimaryKey.ToString());
                 var index = CreateXmlElement(attNode, "ColumnIndex", item.SourceColumnIndex.ToString());
                 attNode.AppendChild(name);
+                attNode.AppendChild(type);
+                attNode.AppendChild(isPrimaryKey);
                 attNode.AppendChild(index);
                 colMapped.AppendChild(attNode);
             }
