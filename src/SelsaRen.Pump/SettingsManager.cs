@@ -95,7 +95,7 @@ namespace SelsaRen.Pump
                 connectionElement.SetAttributeValue(m_initialCatalogAttributeName, setting.InitialCatalog);
                 connectionElement.SetAttributeValue(m_integratedSecurityAttributeName, setting.IntegratedSecurity);
                 connectionElement.SetAttributeValue(m_userIdAttributeName, setting.UserId);
-                connectionElement.SetAttributeValue(m_passwordAttributeName, setting.Password);
+                connectionElement.SetAttributeValue(m_passwordAttributeName, SelsaRen.Common.Misc.Crypto2.Encrypt(setting.Password));
                 connectionElement.SetAttributeValue(m_autoConnectAttributeName, setting.AutoConnect);
                 SaveAdditionalParameters(connectionElement, setting);
 
@@ -139,7 +139,7 @@ namespace SelsaRen.Pump
                         setting.IntegratedSecurity = integratedSecurity.Value;
                         }
                     setting.UserId = GetStringValue(element.Attribute(m_userIdAttributeName));
-                    setting.Password = GetStringValue(element.Attribute(m_passwordAttributeName));
+                    setting.Password = SelsaRen.Common.Misc.Crypto2.Decrypt(GetStringValue(element.Attribute(m_passwordAttributeName)));
                     var autoConnect = GetBoolValue(element.Attribute(m_autoConnectAttributeName));
                     if (autoConnect.HasValue)
                         {

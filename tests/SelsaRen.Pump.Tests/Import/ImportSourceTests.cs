@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Xml;
 using SelsaRen.Pump.Engine.Configuration;
 using SelsaRen.Pump.Engine.Database;
 using SelsaRen.Pump.Engine.Import;
@@ -116,6 +117,11 @@ namespace SelsaRen.Pump.Tests.Import
                 };
 
                 AssertPeople(db, await ImportPeople(connector, configuration));
+
+                // the configuration is saved without the password as it is
+                var saved = new XmlDocument().CreateElement("Import");
+                configuration.WriteToXml(saved);
+                Assert.DoesNotContain(TestDatabase.Password, saved.InnerXml);
             }
         }
 

@@ -79,7 +79,7 @@ namespace SelsaRen.Pump.Engine.Configuration
 			Database = databaseNode?.InnerText;
 
 			var passwordNode = rootNode.SelectSingleNode("Password");
-			Password = passwordNode?.InnerText;
+			Password = SelsaRen.Common.Misc.Crypto2.Decrypt(passwordNode?.InnerText);
 
 			var serverNode = rootNode.SelectSingleNode("ServerName");
 			ServerName = serverNode?.InnerText;
@@ -104,7 +104,7 @@ namespace SelsaRen.Pump.Engine.Configuration
 			var databaseNode = CreateXmlElement(rootNode, "Database", Database);
 			rootNode.AppendChild(databaseNode);
 
-			var passNode = CreateXmlElement(rootNode, "Password", Password);
+			var passNode = CreateXmlElement(rootNode, "Password", SelsaRen.Common.Misc.Crypto2.Encrypt(Password));
 			rootNode.AppendChild(passNode);
 
 			var serverNode = CreateXmlElement(rootNode, "ServerName", ServerName);
