@@ -232,11 +232,11 @@ namespace SelsaRen.Pump.Engine.Export
         {
             switch (column.DbType)
             {
-                // SqlDbType.Int | SqlDbType.Numeric(20, 0)
-                case SqlDbType.Int:
-                    return "Numeric (20, 0)";
-                // SqlDbType.BigInt | SqlDbType.Long
+                // SqlDbType.BigInt | SqlDbType.Numeric(20, 0)
                 case SqlDbType.BigInt:
+                    return "Numeric (20, 0)";
+                // SqlDbType.Int | SqlDbType.Long
+                case SqlDbType.Int:
                     return "Long";
                 // SqlDbType.SmallInt | SqlDbType.Numeric(10, 0)
                 // SqlDbType.TinyInt | SqlDbType.Numeric(10, 0)
