@@ -103,8 +103,10 @@ namespace SelsaRen.Pump.Tests.App
             }
         }
 
-        [Fact]
-        public void ImportsATableOfALiveSqlServerSource()
+        [Theory]
+        [InlineData(null, "1 Ann|2 Bob", 2)]
+        [InlineData("SELECT [Id], [Name] FROM [dbo].[Client] WHERE [Id] = 2", "2 Bob", 1)]
+        public void ImportsATableOfALiveSqlServerSource(string query, string preview, int rows)
         {
             using (var source = new TestDatabase(Tables))
             using (var db = new TestDatabase(Tables))
@@ -124,13 +126,47 @@ namespace SelsaRen.Pump.Tests.App
                     });
                     Assert.IsType<ImportDatabaseOptions>(panel);
                     Edit<LookUpEdit>(panel, "Table").EditValue = "[dbo].[Client]";
-                    Assert.Equal(new[] { "1 Ann", "2 Bob" }, Preview(formats));
+                    if (query != null)
+                    {
+                        Type(Edit<TextEdit>(panel, "Query (instead of the table)"), query);
+                    }
+                    Assert.Equal(preview.Split('|'), Preview(formats));
                 });
 
                 MapTable(form, "dbo.Person", TestDatabase.Server + "\\" + source.Name, "Id", "Name");
+                // a file source added, then removed, beside the mapped live source
+                File.WriteAllText(db.File("other.csv"), "1,Cid\n");
+                Manage(form, formats => AddFile(formats, db.File("other.csv")));
+                Manage(form, formats =>
+                {
+                    var sources = (GridView)Ui.All(formats).OfType<GridControl>().Single(g => g.Name == "gcMain").MainView;
+                    sources.FocusedRowHandle = sources.DataRowCount - 1;
+                    Button(formats, "btnRemove").PerformClick();
+                });
+                Assert.DoesNotContain(form.Project.ProjectConfig.ImportConfig, c => c.ImportFile == db.File("other.csv"));
+
+                Assert.Contains("Rows updated: " + rows, Process(form));
+                Assert.Equal(rows, db.Scalar("SELECT COUNT(*) FROM [dbo].[Person] WHERE [Name] IN (N'Ann', N'Bob')"));
+            }
+        }
+
+        [Fact]
+        public void TheGridMapsColumnsOfTheSameNameByTheirPlaceAndItsCheckMenuDoesNothing()
+        {
+            using (var db = new TestDatabase(Tables))
+            using (var form = OpenImportProject(db))
+            {
+                // the grid menu's Check all and Uncheck all, with no check column in an import project
+                form.MainGrid.SetCheckState(true, true);
+                form.MainGrid.SetCheckState(false, true);
+
+                File.WriteAllText(db.File("twice.csv"), "Value,Value\n1,Ann\n2,Bob\n");
+                Manage(form, formats => Edit<SpinEdit>(AddFile(formats, db.File("twice.csv")), "Header row (0 = none)").Value = 1);
+                MapTable(form, "dbo.Person", "twice.csv", "Id", "Name");
 
                 Assert.Contains("Rows updated: 2", Process(form));
-                Assert.Equal(2, db.Scalar("SELECT COUNT(*) FROM [dbo].[Person] WHERE [Name] IN (N'Ann', N'Bob')"));
+                Assert.Equal(new[] { new object[] { 1, "Ann" }, new object[] { 2, "Bob" } },
+                    OfficeData.Rows(db, "SELECT [Id], [Name] FROM [dbo].[Person] ORDER BY [Id]"));
             }
         }
 
@@ -270,7 +306,7 @@ namespace SelsaRen.Pump.Tests.App
 
                 var summary = Process(form);
 
-                Assert.Equal(new[] { "Person", "Rows updated: 2", "Client", "Rows updated: 1" }, summary.Where(l => !l.StartsWith("Columns")).Take(4));
+                Assert.Equal(new[] { "Person", "Columns updated: 2/2", "Rows updated: 2", "Client", "Columns updated: 2/2", "Rows updated: 1" }, summary.Take(6));
                 Assert.Equal(new[] { new object[] { 1, "Cid" }, new object[] { 2, "Bob" }, new object[] { 3, "Dee" } },
                     OfficeData.Rows(db, "SELECT [Id], [Name] FROM [dbo].[Client] ORDER BY [Id]"));
                 Assert.Equal(2, db.Scalar("SELECT COUNT(*) FROM [dbo].[Person]"));

@@ -112,7 +112,23 @@ namespace SelsaRen.Pump.Tests.App
 
                 Ui.Click(form, "Check all");
                 Assert.Equal(8, Checked(form).Length);
+
+                // the check column's header checks all while one is unchecked, and unchecks all when all are checked
+                Uncheck(form, "dbo.Named", "Name");
+                ClickCheckHeader(form);
+                Assert.Equal(8, Checked(form).Length);
+                ClickCheckHeader(form);
+                Assert.Empty(Checked(form));
             }
+        }
+
+        /// <summary>Clicks the header of the grid's check column.</summary>
+        private static void ClickCheckHeader(MainForm form)
+        {
+            var rows = Ui.All(form.MainGrid).OfType<DataGridView>().Single();
+            var header = rows.GetCellDisplayRectangle(rows.Columns["colChecked"].Index, -1, false);
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(rows, new object[] { new MouseEventArgs(MouseButtons.Left, 1, header.X + header.Width / 2, header.Y + header.Height / 2, 0) });
         }
 
         [Fact]

@@ -11,9 +11,10 @@ namespace SelsaRen.Pump.Core.DataReader
         private readonly string m_connectionString;
         private readonly string m_customQuery;
 
-        public DatabaseDataReader(string importTable, string server, string database, string username, string password) : base(null)
+        public DatabaseDataReader(string importTable, string server, string database, string username, string password, string customQuery = null) : base(null)
         {
             m_importTable = importTable;
+            m_customQuery = customQuery;
             var builder = new SqlConnectionStringBuilder
             {
                 DataSource = server,

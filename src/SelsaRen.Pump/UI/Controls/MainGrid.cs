@@ -296,10 +296,10 @@ namespace SelsaRen.Pump.UI.Controls
                     break;
                 case DatabaseImportConfiguration dbconfig:
                     importData = await new SelsaRen.Pump.Core.DataReader.DatabaseDataReader(dbconfig.SourceTable, dbconfig.ServerName, dbconfig.Database,
-                        dbconfig.Username, dbconfig.Password).ReadAsync();
+                        dbconfig.Username, dbconfig.Password, dbconfig.CustomQuery).ReadAsync();
                     break;
                 case DbfImportConfiguration dbfconfig:
-                    new SelsaRen.Pump.Core.DataReader.DbfDataReader(dbfconfig.ImportFile);
+                    importData = await new SelsaRen.Pump.Core.DataReader.DbfDataReader(dbfconfig.ImportFile).ReadAsync();
                     break;
                 case ExcelImportConfiguration excconfig:
                     importData = await new SelsaRen.Pump.Core.DataReader.Excel2007DataReader(excconfig.ImportFile, excconfig.Sheet,
@@ -560,7 +560,7 @@ namespace SelsaRen.Pump.UI.Controls
                 }
                 else if (gvMain.IsGroupRow(selectedRow))
                 {
-                    m_selection.SelectGroup(selectedRow, state);
+                    m_selection?.SelectGroup(selectedRow, state);
                 }
             }
 
@@ -576,11 +576,11 @@ namespace SelsaRen.Pump.UI.Controls
         {
             if (state)
             {
-                m_selection.SelectAll();
+                m_selection?.SelectAll();
             }
             else
             {
-                m_selection.ClearSelection();
+                m_selection?.ClearSelection();
             }
         }
 
@@ -724,7 +724,7 @@ namespace SelsaRen.Pump.UI.Controls
             if (!(config is DatabaseImportConfiguration cfg))
             {
                 var fileName = config.ImportFile;
-                configs = MainForm.Instance.Project.ProjectConfig.ImportExecution.Where(x => x.ImportFile.Equals(fileName));
+                configs = MainForm.Instance.Project.ProjectConfig.ImportExecution.Where(x => x.ImportFile?.Equals(fileName) ?? false);
             }
             else
             {
@@ -757,7 +757,7 @@ namespace SelsaRen.Pump.UI.Controls
             }).Wait();
             var myList = m_list.ToList();
             m_allMappedColumns.AddNeRange(myList
-                .Select(h => new MappingCbModel { Config = config, Header = h, HeaderIndex = myList.IndexOf(h) })
+                .Select((h, index) => new MappingCbModel { Config = config, Header = h, HeaderIndex = index })
                 .ToList());
         }
 
@@ -777,8 +777,8 @@ namespace SelsaRen.Pump.UI.Controls
                     m_list = m_list2;
                 }).Wait();
                 var myList = m_list.ToList();
-                mappingList.AddRange(myList.Select(h =>
-                    new MappingCbModel { Config = config, Header = h, HeaderIndex = myList.IndexOf(h) }));
+                mappingList.AddRange(myList.Select((h, index) =>
+                    new MappingCbModel { Config = config, Header = h, HeaderIndex = index }));
             }
 
             m_allMappedColumns.DataSource = mappingList;
@@ -938,11 +938,11 @@ namespace SelsaRen.Pump.UI.Controls
                 {
                     if (m_selection.AreAllChecked())
                     {
-                        m_selection.SelectAll();
+                        m_selection.ClearSelection();
                     }
                     else
                     {
-                        m_selection.ClearSelection();
+                        m_selection.SelectAll();
                     }
                 }
             }
@@ -1109,7 +1109,7 @@ namespace SelsaRen.Pump.UI.Controls
             {
                 if (m_allMappedColumns.DataSource is List<MappingCbModel> list)
                 {
-                    var currentList = list.Where(x => x.Config?.ImportFile.Equals(configuration.ImportFile) ?? false).ToList();
+                    var currentList = list.Where(x => x.Config?.ImportFile?.Equals(configuration.ImportFile) ?? false).ToList();
                     var columnMapping =
                         configuration.ColumnMappings.FirstOrDefault(x =>
                             x.TargetColumnName.Equals(serverObject.ColumnName));

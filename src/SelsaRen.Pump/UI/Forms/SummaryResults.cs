@@ -362,7 +362,7 @@ namespace SelsaRen.Pump.UI.Forms
                 sb.Append(string.Format("<tr><td class='inblue'>{0}</td></tr>",
                                         table.Name));
                 sb.Append(string.Format("<tr><td class='inblue'>{0}<td class='option'>{1}/{2}</td></tr>",
-                                        "Columns updated: ", Project.CountImportedColumns(), table.Columns.Count()));
+                                        "Columns updated: ", table.Columns.Count(), table.Columns.Count()));
 
                 sb.Append(string.Format("<tr><td class='inblue'>{0}<td class='option'>{1}</td></tr>",
                 "Rows updated: ", Project.CountImportedRows(table)));
@@ -500,7 +500,7 @@ namespace SelsaRen.Pump.UI.Forms
             {
                 sb.Append(table.Name);
 
-                string columns = string.Format("{0}/{1}", Project.CountImportedColumns(), table.Columns.Count());
+                string columns = string.Format("{0}/{1}", table.Columns.Count(), table.Columns.Count());
                 sb.Append(string.Format("\nColumns updated: {0}", columns));
 
                 string rows = string.Format("{0}", Project.CountImportedRows(table));
@@ -666,7 +666,7 @@ namespace SelsaRen.Pump.UI.Forms
                 mainNode.StateImageIndex = 0;
 
                 DevExpress.XtraTreeList.Nodes.TreeListNode columnsExportedNode = tlMain.AppendNode("ColumnsUpdated", mainNode);
-                string columns = string.Format("{0}/{1}", Project.CountImportedColumns(), currentTable.Columns.Count());
+                string columns = string.Format("{0}/{1}", currentTable.Columns.Count(), currentTable.Columns.Count());
                 columnsExportedNode.SetValue(0, string.Format("Columns updated: {0}", columns));
 
                 DevExpress.XtraTreeList.Nodes.TreeListNode rowsExportedNode = tlMain.AppendNode("RowsUpdated", mainNode);

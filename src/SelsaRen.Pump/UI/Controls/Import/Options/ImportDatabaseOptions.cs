@@ -49,7 +49,7 @@ namespace SelsaRen.Pump.UI.Controls.Import.Options
         /// <inheritdoc />
         internal override ImportDataReader CreateDataReader()
         {
-            return new DatabaseDataReader(Config.SourceTable, Config.ServerName, Config.Database, Config.Username, Config.Password);
+            return new DatabaseDataReader(Config.SourceTable, Config.ServerName, Config.Database, Config.Username, Config.Password, Config.CustomQuery);
         }
 
         /// <summary>
